@@ -639,16 +639,16 @@ namespace TelviMex.Cow
                 isNavigating = false;
                 return UpdateFlags.None;
             }
-            if ((flags & UpdateFlags.DirChange) != 0)
+            if ((flags & UpdateFlags.DirectoryChanged) != 0)
                 // ディレクトリを変更したとき
                 onDirectoryChanged();
-            if ((flags & UpdateFlags.LocationChange) != 0)
+            if ((flags & UpdateFlags.LocationChanged) != 0)
                 // ロケーションを変更したとき（ディレクトリの有無とは別）
                 onLocationChanged();
             
             // The tag list is rebuilt only when the directory changed. A location-only change
             // keeps the existing tag entries.
-            updateListView((flags & UpdateFlags.DirChange) == 0 ? false : true);
+            updateListView((flags & UpdateFlags.DirectoryChanged) == 0 ? false : true);
 
             isNavigating = false;
 
@@ -911,10 +911,10 @@ namespace TelviMex.Cow
             }
 
             // NOTIFY事項に従って、表示を更新（再開）
-            if ((UpdateFlags.DirChange & result) > 0)
+            if ((UpdateFlags.DirectoryChanged & result) > 0)
                 // ディレクトリを変更したとき
                 onDirectoryChanged();
-            if ((UpdateFlags.LocationChange & result) > 0)
+            if ((UpdateFlags.LocationChanged & result) > 0)
                 // ロケーションを変更したとき（ディレクトリの有無とは別）
                 onLocationChanged();
             // History and the list refresh only follow an execution that changed something. The
@@ -925,7 +925,7 @@ namespace TelviMex.Cow
                 history.Go(core.LocationTitle, core.Location);
 
                 // listviewの表示を更新
-                this.updateListView((UpdateFlags.DirChange & result) == 0 ? false : true);
+                this.updateListView((UpdateFlags.DirectoryChanged & result) == 0 ? false : true);
             }
         }
 
@@ -1023,17 +1023,17 @@ namespace TelviMex.Cow
             UpdateFlags flags = core.upDir();
 
             // check flags
-            if ((flags & UpdateFlags.DirChange) != 0)
+            if ((flags & UpdateFlags.DirectoryChanged) != 0)
                 // ディレクトリを変更したとき
                 onDirectoryChanged();
-            if ((flags & UpdateFlags.LocationChange) != 0)
+            if ((flags & UpdateFlags.LocationChanged) != 0)
                 // ロケーションを変更したとき（ディレクトリの有無とは別）
                 onLocationChanged();
             if (flags != UpdateFlags.None)
                 // 履歴に追加
                 this.history.Go(core.LocationTitle, core.Location);
 
-            updateListView((flags & UpdateFlags.DirChange) == 0 ? false : true);
+            updateListView((flags & UpdateFlags.DirectoryChanged) == 0 ? false : true);
         }
 
         #endregion

@@ -15,5 +15,6 @@ namespace TelviMex.Cow.ZenleBex
         ItemAdded = 4,
         ItemRemoved = 8,
         ItemChanged = 16,
+        Anything = DirectoryChanged | LocationChanged | ItemAdded | ItemRemoved | ItemChanged,
     }
 }

@@ -1,0 +1,80 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.ExceptionServices;
+using System.Threading;
+using System.Windows.Forms;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace TelviMex.Tests
+{
+    /// <summary>
+    /// Runs window tests on their own STA thread and reaches the forms' private members.
+    /// </summary>
+    static class Gui
+    {
+        const BindingFlags All = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static;
+
+        public static void Run(Action body)
+        {
+            Exception error = null;
+            Thread thread = new Thread(() =>
+            {
+                try { body(); }
+                catch (Exception e) { error = e; }
+            });
+            thread.SetApartmentState(ApartmentState.STA);
+            thread.Start();
+            thread.Join();
+            if (error != null)
+                ExceptionDispatchInfo.Capture(error).Throw();
+        }
+
+        public static T Get<T>(object obj, string field)
+        {
+            return (T)obj.GetType().GetField(field, All).GetValue(obj);
+        }
+
+        public static object Call(object obj, string method, params object[] args)
+        {
+            MethodInfo m = obj.GetType().GetMethods(All).First(x => x.Name == method && x.GetParameters().Length == args.Length);
+            try { return m.Invoke(obj, args); }
+            catch (TargetInvocationException e) { ExceptionDispatchInfo.Capture(e.InnerException).Throw(); throw; }
+        }
+
+        /// <summary>
+        /// Lets posted BeginInvoke calls and the file watcher's events arrive.
+        /// </summary>
+        public static void Pump(int milliseconds = 300)
+        {
+            DateTime end = DateTime.Now.AddMilliseconds(milliseconds);
+            while (DateTime.Now < end)
+            {
+                Application.DoEvents();
+                Thread.Sleep(10);
+            }
+        }
+
+        /// <summary>
+        /// The program's settings, past the first-run upgrade and without the exit question.
+        /// </summary>
+        public static TelviMex.Cow.TelviMexCfg Config(string initDir)
+        {
+            TelviMex.Cow.TelviMexCfg cfg = TelviMex.Cow.TelviMexCfg.Default;
+            cfg.IsFirstRun = false;
+            cfg.ShowExitConfirm = false;
+            cfg.InitDir = initDir;
+            return cfg;
+        }
+
+        public static string TempDir()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "telvimex-test-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            return dir;
+        }
+    }
+}
