@@ -676,8 +676,8 @@ namespace TelviMex.Cow
             if (this.filter != null)
             {
                 // A JScript filter gets a separator in its output for each rebuild, so output from
-                // successive passes can be told apart.
-                if ((jsf = this.filter as JsFilter) != null)
+                // successive passes can be told apart. Name and tag filters have no window.
+                if ((jsf = this.filter as JsFilter) != null && jsf.Window != null)
                 {
                     (jsf.Window as WindowObject).print("\r\n-----\r\n");
                 }

@@ -70,6 +70,28 @@ namespace TelviMex.Tests
             return cfg;
         }
 
+        /// <summary>
+        /// Answers every dialog that opens over the main window (message boxes included) with the
+        /// given result, and records the text of each one's controls.
+        /// </summary>
+        public static System.Collections.Generic.List<string> Answer(DialogResult answer)
+        {
+            var seen = new System.Collections.Generic.List<string>();
+            var timer = new System.Windows.Forms.Timer();
+            timer.Interval = 50;
+            timer.Tick += (o, e) =>
+            {
+                foreach (Form f in Application.OpenForms.Cast<Form>().ToArray())
+                {
+                    if (!f.Modal) continue;
+                    seen.Add(f.Text + ": " + string.Join(" ", f.Controls.Cast<Control>().Select(c => c.Text)));
+                    f.DialogResult = answer;
+                }
+            };
+            timer.Start();
+            return seen;
+        }
+
         public static string TempDir()
         {
             string dir = Path.Combine(Path.GetTempPath(), "telvimex-test-" + Guid.NewGuid().ToString("N"));
