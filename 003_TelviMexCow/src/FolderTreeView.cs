@@ -32,7 +32,7 @@ namespace TelviMex.Cow
         /// <summary>
         /// 初期化
         /// </summary>
-        public FolderTreeView() : base() { }
+        public FolderTreeView() : base() { PathSeparator = System.IO.Path.DirectorySeparatorChar.ToString(); }
 
         /// <summary>
         /// ディスクドライブのツリーを作る
@@ -40,12 +40,12 @@ namespace TelviMex.Cow
         public void InitRootNodes()
         {
             // Drive roots such as C:\ are shown without the separator, so node paths read C: and
-            // need it added back.
+            // need it added back; the Unix root / keeps its text.
             string[] drives = System.Environment.GetLogicalDrives();
             foreach (string drive in drives)
             {
                 int sep = drive.IndexOf(System.IO.Path.DirectorySeparatorChar);
-                TreeNode node = new TreeNode(sep == -1 ? drive : drive.Remove(sep));
+                TreeNode node = new TreeNode(sep <= 0 ? drive : drive.Remove(sep));
                 // The empty placeholder child shows the expand button before the real subfolders
                 // are read.
                 node.Nodes.Add("");
@@ -64,6 +64,8 @@ namespace TelviMex.Cow
             // A bare drive like C: would name that drive's current directory, so the root
             // separator is added.
             if (s.EndsWith(":")) return s + "\\";
+            // Below the Unix root / the node path starts with a doubled separator, as in //tmp.
+            if (s.StartsWith("//")) return s.Substring(1);
             return s;
         }
 
@@ -76,6 +78,8 @@ namespace TelviMex.Cow
             // Walks the path one folder name at a time, matching case-insensitively and loading
             // each level's children before looking further down.
             string[] dirs = path.Split(System.IO.Path.DirectorySeparatorChar);
+            // A Unix path starts with an empty segment, which stands for the root node /.
+            if (dirs[0].Length == 0) dirs[0] = PathSeparator;
             TreeNodeCollection children = Nodes;
             TreeNode node = null;
             // An empty segment, as after a trailing separator, ends the walk.
@@ -110,7 +114,7 @@ namespace TelviMex.Cow
             base.OnBeforeExpand(e);
             // Subfolders are read only while the lone unnamed placeholder is still there, so each
             // node is read once.
-            if (e.Node.Nodes.Count == 1 && e.Node.Nodes[0].Name.Length == 0)
+            if (e.Node.Nodes.Count == 1 && e.Node.Nodes[0].Text.Length == 0)
             {
                 try
                 {
@@ -138,9 +142,7 @@ namespace TelviMex.Cow
             string[] subs;
             try
             {
-                string s = node.FullPath;
-                if (s.EndsWith(":"))
-                    s = s + System.IO.Path.DirectorySeparatorChar;
+                string s = getFullPath(node);
                 // Directory.GetDirectories returns full paths; GetFileName below keeps only the
                 // last part.
                 subs = Directory.GetDirectories(s);
@@ -173,7 +175,7 @@ namespace TelviMex.Cow
             base.OnBeforeSelect(e);
             try
             {
-                string path = e.Node.FullPath;
+                string path = getFullPath(e.Node);
                 // A drive that is not ready, such as an empty removable drive, cancels the
                 // selection.
                 DriveInfo drive = new DriveInfo(Directory.GetDirectoryRoot(path));
@@ -184,7 +186,7 @@ namespace TelviMex.Cow
                     // The folder is gone, so the nearest parent that still exists has its children
                     // reread before the selection is refused.
                     TreeNode node = e.Node.Parent;
-                    while (!Directory.Exists(node.FullPath))
+                    while (!Directory.Exists(getFullPath(node)))
                         node = node.Parent;
                     makeSubNodes(node);
                     throw new IOException("ディレクトリがありません。");

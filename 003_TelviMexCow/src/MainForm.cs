@@ -777,15 +777,16 @@ namespace TelviMex.Cow
             // The tag keeps the Item and the list count at insertion time. Later updates replace
             // tag.item in place.
             lvi.Tag = new ListViewItemTag(item, this.lvMain.Items.Count);
+            // The copy for lvTag is made before lvi joins lvMain: Mono cannot clone an item that a
+            // list view holds during BeginUpdate.
+            ListViewItem tli = (ListViewItem)lvi.Clone();
             this.lvMain.Items.Add(lvi);
 
             // タグであれば、lvTag にも追加
-            ListViewItem tli;
             if (updateTagList && item.Type == "tag")
             {
                 // The clone gets the same ListViewItemTag object, so an update that replaces
                 // tag.item through one list is seen through the other as well.
-                tli = (ListViewItem)lvi.Clone();
                 tli.Tag = lvi.Tag;
                 this.lvTag.Items.Add(tli);
             }
@@ -1014,11 +1015,13 @@ namespace TelviMex.Cow
         }
 
         /// <summary>
-        /// Same steps as navigate but through core.upDir, without the isNavigating guard or error
-        /// handling. The list is refreshed even when nothing changed.
+        /// Same steps as navigate but through core.upDir, without error handling. The list is
+        /// refreshed even when nothing changed.
         /// </summary>
         private void btPathUp_Click(object sender, EventArgs e)
         {
+            // The folder tree follows without navigating again.
+            isNavigating = true;
             // 上のフォルダへ
             UpdateFlags flags = core.upDir();
 
@@ -1034,6 +1037,7 @@ namespace TelviMex.Cow
                 this.history.Go(core.LocationTitle, core.Location);
 
             updateListView((flags & UpdateFlags.DirectoryChanged) == 0 ? false : true);
+            isNavigating = false;
         }
 
         #endregion

@@ -181,10 +181,10 @@ namespace TelviMex.Cow.ZenleBex
 				if (location == null){
 					return String.Empty;
 				}
-				// The title is the text after the last '|' or '\', whichever is later, e.g.
-				// "C:\a\b|red" gives "red" and "C:\a\b" gives "b".
+				// The title is the text after the last '|' or directory separator, whichever is
+				// later, e.g. "C:\a\b|red" gives "red" and "C:\a\b" gives "b".
 				int i1 = location.LastIndexOf('|');
-				int i2 = location.LastIndexOf('\\');
+				int i2 = location.LastIndexOf(System.IO.Path.DirectorySeparatorChar);
 				if (i1 < 0 && i2 < 0){
 					return location;
 				}
@@ -280,12 +280,12 @@ namespace TelviMex.Cow.ZenleBex
 				{
 					// パスをチェックしてから反映
 					string parentDir = System.IO.Path.GetDirectoryName(newPath);
-					// A drive root such as "C:" has no parent, and a trailing "\" is added so it
-					// means the root and not the drive's current folder.
+					// A drive root such as "C:" or "/" has no parent, and one trailing separator is
+					// added so it means the root and not the drive's current folder.
 					if (parentDir == null)
 					{
 						// newPathがルートディレクトリのパターンン
-						newPath = System.IO.Path.GetFullPath(newPath + @"\");
+						newPath = System.IO.Path.GetFullPath(newPath.TrimEnd(System.IO.Path.DirectorySeparatorChar) + System.IO.Path.DirectorySeparatorChar);
 					}
 					else
 					{
