@@ -868,6 +868,8 @@ namespace TelviMex.Cow
             ListViewItemTag itemt = lvi_act.Tag as ListViewItemTag;
 
             UpdateFlags result = UpdateFlags.None;
+            // The folder tree follows without navigating again.
+            isNavigating = true;
 
             // NOTIFY事項に従って、処理（実行）を再開
             try
@@ -928,6 +930,7 @@ namespace TelviMex.Cow
                 // listviewの表示を更新
                 this.updateListView((UpdateFlags.DirectoryChanged & result) == 0 ? false : true);
             }
+            isNavigating = false;
         }
 
         private void ListView_SelectedIndexChanged(object sender, EventArgs e)
@@ -1242,6 +1245,8 @@ namespace TelviMex.Cow
                 // Only file and folder items (and their links) become file names for outside
                 // targets. URL links and tags do not.
                 data.SetData("FileName", filenames.ToArray());
+                // Mono hands only this format on to other programs.
+                data.SetData(DataFormats.FileDrop, filenames.ToArray());
             }
 
             // URL
