@@ -432,6 +432,8 @@ namespace TelviMex.Cow
                 toolStripPanelMapping[setting.FilterBarPosPanel].Join(tlFilter,
                     new Point(setting.FilterBarPosLeft, setting.FilterBarPosTop));
             tlMenu.Visible = setting.MenuBarShow;
+            // Mono takes the left padding off the menu bar twice, which leaves its last menu no room.
+            tlMenu.Padding = new Padding(0, tlMenu.Padding.Top, tlMenu.Padding.Right, tlMenu.Padding.Bottom);
             if (toolStripPanelMapping.ContainsKey(setting.MenuBarPosPanel))
                 toolStripPanelMapping[setting.MenuBarPosPanel].Join(tlMenu,
                     new Point(setting.MenuBarPosLeft, setting.MenuBarPosTop));

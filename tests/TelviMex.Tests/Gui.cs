@@ -74,10 +74,15 @@ namespace TelviMex.Tests
         /// Answers every dialog that opens over the main window (message boxes included) with the
         /// given result, and records the text of each one's controls.
         /// </summary>
+        [ThreadStatic]
+        static System.Windows.Forms.Timer answering;
+
         public static System.Collections.Generic.List<string> Answer(DialogResult answer)
         {
             var seen = new System.Collections.Generic.List<string>();
-            var timer = new System.Windows.Forms.Timer();
+            if (answering != null)
+                answering.Stop();
+            var timer = answering = new System.Windows.Forms.Timer();
             timer.Interval = 50;
             timer.Tick += (o, e) =>
             {

@@ -1,0 +1,220 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using TelviMex.Cow;
+using TelviMex.Cow.ExtendedListView;
+using Xunit;
+
+namespace TelviMex.Tests
+{
+    /// <summary>
+    /// Views, tag display modes, options, the property window and exit.
+    /// </summary>
+    public class WindowTests
+    {
+        static string[] Names(ListView lv)
+        {
+            return lv.Items.Cast<ListViewItem>().Select(i => i.Text).ToArray();
+        }
+
+        static ListViewItem Row(ListView lv, string text)
+        {
+            return lv.Items.Cast<ListViewItem>().Single(i => i.Text == text);
+        }
+
+        static MainForm Show(string dir)
+        {
+            TelviMexCfg cfg = Gui.Config(dir);
+            cfg.AutoTagShow = false;
+            cfg.ListSortWithType = true;
+            cfg.TagDispStyle = 1;
+            cfg.SideBar = 1;
+            cfg.StatusBarShow = cfg.NaviBarShow = cfg.FilterBarShow = true;
+            MainForm form = new MainForm();
+            form.Show();
+            Gui.Pump();
+            return form;
+        }
+
+        [Fact]
+        public void ViewsSortingStatusBarsAndRefresh()
+        {
+            string dir = Gui.TempDir();
+            File.WriteAllText(Path.Combine(dir, "big.txt"), "123456789");
+            File.WriteAllText(Path.Combine(dir, "small.txt"), "1");
+            Directory.CreateDirectory(Path.Combine(dir, "zdir"));
+            Gui.Run(() =>
+            {
+                using (MainForm form = Show(dir))
+                {
+                    ListViewEx lv = Gui.Get<ListViewEx>(form, "lvMain");
+                    Gui.Call(form, "mnViewDetail_Click", null, EventArgs.Empty);
+                    Assert.Equal(View.Details, lv.View);
+                    Gui.Call(lv, "OnColumnClick", new ColumnClickEventArgs(1));
+                    Assert.Equal(new[] { "zdir", "small.txt", "big.txt" }, Names(lv));
+                    Gui.Call(lv, "OnColumnClick", new ColumnClickEventArgs(1));
+                    Assert.Equal(new[] { "big.txt", "small.txt", "zdir" }, Names(lv));
+                    lv.DoSortByType = false;
+                    Gui.Call(lv, "OnColumnClick", new ColumnClickEventArgs(0));
+                    Assert.Equal(new[] { "big.txt", "small.txt", "zdir" }, Names(lv));
+                    Gui.Call(form, "mnViewTile_Click", null, EventArgs.Empty);
+                    Assert.Equal(View.Tile, lv.View);
+
+                    Row(lv, "big.txt").Selected = true;
+                    Gui.Call(form, "ListView_SelectedIndexChanged", lv, EventArgs.Empty);
+                    Assert.StartsWith("txtファイル  サイズ：9 byte", Gui.Get<ToolStripStatusLabel>(form, "laStatus").Text);
+
+                    Gui.Call(form, "mnViewStatusBar_Click", null, EventArgs.Empty);
+                    Gui.Call(form, "mnViewNavibar_Click", null, EventArgs.Empty);
+                    Gui.Call(form, "mnViewFilterBar_Click", null, EventArgs.Empty);
+                    Assert.False(Gui.Get<StatusStrip>(form, "statusStrip1").Visible);
+                    Assert.False(Gui.Get<ToolStrip>(form, "tlNavigate").Visible);
+                    Assert.False(Gui.Get<ToolStrip>(form, "tlFilter").Visible);
+                    Gui.Call(form, "mnViewTagBar_Click", null, EventArgs.Empty);
+                    Assert.True(Gui.Get<ListView>(form, "lvTag").Visible);
+                    Assert.False(Gui.Get<TreeView>(form, "tvFolder").Visible);
+                    Gui.Call(form, "mnSidebarClose_Click", null, EventArgs.Empty);
+                    Assert.True(Gui.Get<SplitContainer>(form, "splitContainer1").Panel1Collapsed);
+
+                    File.WriteAllText(Path.Combine(dir, "telvimex.miml"),
+                        "<miml version=\"1.0\"><tagging type=\"file\"><item name=\"small.txt\" tag=\"outside\" /></tagging></miml>");
+                    Gui.Call(form, "mnViewRefresh_Click", null, EventArgs.Empty);
+                    Assert.Equal("outside, txt", Row(lv, "small.txt").SubItems[2].Text);
+                }
+            });
+        }
+
+        [Fact]
+        public void TagDisplayModesHideTagsOrTaggedItems()
+        {
+            string dir = Gui.TempDir();
+            File.WriteAllText(Path.Combine(dir, "a.txt"), "a");
+            File.WriteAllText(Path.Combine(dir, "b.txt"), "b");
+            File.WriteAllText(Path.Combine(dir, "telvimex.miml"),
+                "<miml version=\"1.0\"><tagging type=\"file\"><item name=\"a.txt\" tag=\"red\" /></tagging>" +
+                "<tagging type=\"tag\"><item name=\"red\" tag=\"colour\" /></tagging></miml>");
+            Gui.Run(() =>
+            {
+                using (MainForm form = Show(dir))
+                {
+                    ListView lv = Gui.Get<ListView>(form, "lvMain");
+                    Func<string> shown = () => string.Join(",", Names(lv).Where(n => !n.StartsWith("telvimex")).OrderBy(n => n));
+                    Assert.Equal("a.txt,b.txt,colour,red", shown());
+                    Gui.Call(form, "mnTagDisable_Click", null, EventArgs.Empty);
+                    Assert.Equal("a.txt,b.txt", shown());
+                    Gui.Call(form, "mnTagHideItem_Click", null, EventArgs.Empty);
+                    Assert.Equal("b.txt,colour,red", shown());
+                    Gui.Call(form, "mnTagHideTag_Click", null, EventArgs.Empty);
+                    Assert.Equal("b.txt,colour", shown());
+                    Assert.True(Gui.Get<ToolStripMenuItem>(form, "mnTagHideTag").Checked);
+                    Gui.Call(form, "mnTagShowItem_Click", null, EventArgs.Empty);
+                    Assert.Equal("a.txt,b.txt,colour,red", shown());
+                }
+            });
+        }
+
+        [Fact]
+        public void OptionsKeepOrRestoreAndAboutOpensTheVersionTab()
+        {
+            TelviMexCfg cfg = Gui.Config(Gui.TempDir());
+            cfg.ListColAutoSize = true;
+            Gui.Run(() =>
+            {
+                foreach (bool ok in new[] { false, true })
+                {
+                    using (Option opt = new Option())
+                    {
+                        opt.Config = cfg;
+                        opt.Show();
+                        CheckBox box = Gui.Get<Panel>(opt, "pnDetail").Controls.OfType<CheckBox>().Single(c => c.Text == "詳細表示の列幅を内容に合わせる");
+                        Assert.True(box.Checked);
+                        box.Checked = false;
+                        Assert.False(cfg.ListColAutoSize);
+                        Gui.Call(opt, ok ? "btOk_Click" : "btCancel_Click", null, EventArgs.Empty);
+                        Assert.Equal(!ok, cfg.ListColAutoSize);
+                    }
+                }
+                using (Option about = new Option())
+                {
+                    about.Config = cfg;
+                    Gui.Answer(DialogResult.OK);
+                    about.ShowAbout();
+                    Assert.Equal("tabAbout", Gui.Get<TabControl>(about, "tabControl1").SelectedTab.Name);
+                }
+            });
+        }
+
+        [Fact]
+        public void PropertyWindowListsRowsPerItemType()
+        {
+            string dir = Gui.TempDir();
+            File.WriteAllText(Path.Combine(dir, "a.txt"), "a");
+            File.WriteAllText(Path.Combine(dir, "telvimex.miml"),
+                "<miml version=\"1.0\"><link type=\"urllink\"><item name=\"site\" path=\"http://localhost/\" /></link></miml>");
+            Gui.Run(() =>
+            {
+                using (MainForm form = Show(dir))
+                {
+                    ListView lv = Gui.Get<ListView>(form, "lvMain");
+                    foreach (string name in new[] { "a.txt", "site" })
+                    {
+                        lv.SelectedItems.Clear();
+                        Row(lv, name).Selected = true;
+                        Gui.Call(form, "lvMain_KeyDown", lv, new KeyEventArgs(Keys.Enter | Keys.Alt));
+                        PropertyForm prop = Application.OpenForms.OfType<PropertyForm>().Single();
+                        Assert.Equal(name + " のプロパティ", prop.Text);
+                        string rows = string.Join(";", Gui.Get<TreeView>(prop, "trProp").Nodes.Cast<TreeNode>().Select(n => n.Text + "=" + n.Nodes[0].Text));
+                        if (name == "a.txt")
+                            Assert.StartsWith("名前=a.txt;タイプ=ファイル;ファイルの種類=txtファイル;作成日=", rows);
+                        else
+                            Assert.Equal("名前=site;タイプ=URLリンク;リンク先=http://localhost/", rows);
+                        prop.Close();
+                    }
+                }
+            });
+        }
+
+        [Fact]
+        public void ExitAsksSavesTheWindowAndTheNextStartRestoresIt()
+        {
+            string dir = Gui.TempDir();
+            Directory.CreateDirectory(Path.Combine(dir, "last"));
+            Gui.Run(() =>
+            {
+                MainForm form = Show(dir);
+                TelviMexCfg.Default.ShowExitConfirm = true;
+                Gui.Get<ToolStripTextBox>(form, "txLocation").Text = Path.Combine(dir, "last");
+                Gui.Call(form, "btPathGo_Click", null, EventArgs.Empty);
+                Gui.Call(form, "mnViewDetail_Click", null, EventArgs.Empty);
+                Gui.Call(form, "mnTagHideItem_Click", null, EventArgs.Empty);
+                Gui.Call(form, "mnViewStatusBar_Click", null, EventArgs.Empty);
+                form.Left = 123;
+                var dialogs = Gui.Answer(DialogResult.No);
+                form.Close();
+                Assert.Single(dialogs);
+                Assert.False(form.IsDisposed);
+                Gui.Answer(DialogResult.Yes);
+                form.Close();
+                Gui.Pump();
+                Assert.False(form.Visible);
+            });
+            TelviMexCfg cfg = TelviMexCfg.Default;
+            cfg.Reload();
+            Assert.Equal(Path.Combine(dir, "last"), cfg.InitDir);
+            Assert.Equal(123, cfg.MainWndLeft);
+            cfg.ShowExitConfirm = false;
+            Gui.Run(() =>
+            {
+                using (MainForm form = new MainForm())
+                {
+                    Assert.Equal(Path.Combine(dir, "last"), Gui.Get<ToolStripTextBox>(form, "txLocation").Text);
+                    Assert.Equal(View.Details, Gui.Get<ListView>(form, "lvMain").View);
+                    Assert.True(Gui.Get<ToolStripMenuItem>(form, "mnTagHideItem").Checked);
+                    Assert.False(Gui.Get<ToolStripMenuItem>(form, "mnViewStatusBar").Checked);
+                    Assert.Equal(123, form.Left);
+                }
+            });
+        }
+    }
+}
