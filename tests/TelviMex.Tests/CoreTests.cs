@@ -63,9 +63,7 @@ namespace TelviMex.Tests
         [Fact]
         public void RenamingATagOntoAnotherMergesThemAndDeletingATagUntagsEveryItem()
         {
-            string dir = Gui.TempDir();
-            File.WriteAllText(Path.Combine(dir, "a.txt"), "a");
-            File.WriteAllText(Path.Combine(dir, "b.txt"), "b");
+            string dir = Gui.TempDir("a.txt", "b.txt");
             Core core = Open(dir);
             core.changeTag(Find(core, ItemType.File, "a.txt"), "red");
             core.changeTag(Find(core, ItemType.File, "b.txt"), "blue, green");
@@ -104,8 +102,7 @@ namespace TelviMex.Tests
         [Fact]
         public void FilesAndFoldersChangedOnDiskFollowThroughTheWatcher()
         {
-            string dir = Gui.TempDir();
-            File.WriteAllText(Path.Combine(dir, "a.txt"), "a");
+            string dir = Gui.TempDir("a.txt");
             Directory.CreateDirectory(Path.Combine(dir, "d", "inner"));
             Core core = Open(dir);
             core.renameItem(Find(core, ItemType.File, "a.txt"), "b.txt");

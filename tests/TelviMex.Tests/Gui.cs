@@ -97,11 +97,56 @@ namespace TelviMex.Tests
             return seen;
         }
 
-        public static string TempDir()
+        /// <summary>
+        /// Pumps until the condition holds or ten seconds have passed.
+        /// </summary>
+        public static bool PumpUntil(Func<bool> condition)
         {
-            string dir = Path.Combine(Path.GetTempPath(), "telvimex-test-" + Guid.NewGuid().ToString("N"));
+            for (int i = 0; i < 100 && !condition(); i++)
+                Pump(100);
+            return condition();
+        }
+
+        static readonly string tempRoot = Path.Combine(Path.GetTempPath(), "telvimex-tests-" + Guid.NewGuid().ToString("N"));
+
+        /// <summary>
+        /// A new folder holding the named files, each with its name as content.
+        /// </summary>
+        public static string TempDir(params string[] files)
+        {
+            string dir = Path.Combine(tempRoot, Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(dir);
+            foreach (string file in files)
+                File.WriteAllText(Path.Combine(dir, file), file);
             return dir;
+        }
+
+        /// <summary>
+        /// The main window, shown, on the folder, in detail view with the menus' usual modes.
+        /// </summary>
+        public static TelviMex.Cow.MainForm Show(string dir)
+        {
+            TelviMex.Cow.TelviMexCfg cfg = Config(dir);
+            cfg.AutoTagShow = false;
+            cfg.ListSortWithType = true;
+            cfg.TagDispStyle = 1;
+            cfg.SideBar = 1;
+            cfg.ListView = (int)View.Details;
+            cfg.StatusBarShow = cfg.NaviBarShow = cfg.FilterBarShow = true;
+            TelviMex.Cow.MainForm form = new TelviMex.Cow.MainForm();
+            form.Show();
+            Pump();
+            return form;
+        }
+
+        public static ListViewItem Row(ListView lv, string text)
+        {
+            return lv.Items.Cast<ListViewItem>().SingleOrDefault(i => i.Text == text);
+        }
+
+        public static string[] Names(ListView lv)
+        {
+            return lv.Items.Cast<ListViewItem>().Select(i => i.Text).ToArray();
         }
     }
 }

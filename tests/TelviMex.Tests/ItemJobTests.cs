@@ -14,27 +14,13 @@ namespace TelviMex.Tests
     /// </summary>
     public class ItemJobTests
     {
-        static ListViewItem Row(ListView lv, string text)
-        {
-            return lv.Items.Cast<ListViewItem>().SingleOrDefault(i => i.Text == text);
-        }
 
         static void Activate(MainForm form, ListView lv, string text)
         {
             lv.SelectedItems.Clear();
-            if (Row(lv, text) == null) throw new Exception(text + " not in [" + string.Join(",", lv.Items.Cast<ListViewItem>().Select(i => i.Text)) + "] at " + Gui.Get<ToolStripTextBox>(form, "txLocation").Text);
-            Row(lv, text).Selected = true;
+            if (Gui.Row(lv, text) == null) throw new Exception(text + " not in [" + string.Join(",", lv.Items.Cast<ListViewItem>().Select(i => i.Text)) + "] at " + Gui.Get<ToolStripTextBox>(form, "txLocation").Text);
+            Gui.Row(lv, text).Selected = true;
             Gui.Call(form, "ListView_ItemActivate", lv, EventArgs.Empty);
-        }
-
-        static MainForm Show(string dir)
-        {
-            Gui.Config(dir).AutoTagShow = false;
-            TelviMexCfg.Default.ListView = (int)View.Details;
-            MainForm form = new MainForm();
-            form.Show();
-            Gui.Pump();
-            return form;
         }
 
         [Fact]
@@ -46,18 +32,18 @@ namespace TelviMex.Tests
             File.WriteAllText(Path.Combine(dir, "b.zzz"), "b");
             Gui.Run(() =>
             {
-                using (MainForm form = Show(dir))
+                using (MainForm form = Gui.Show(dir))
                 {
                     ListViewEx lv = Gui.Get<ListViewEx>(form, "lvMain");
                     ToolStripTextBox location = Gui.Get<ToolStripTextBox>(form, "txLocation");
-                    Gui.Call(form, "lvMain_AfterSubLabelEdit", lv, new SubLabelEditEventArgs(Row(lv, "a.zzz").Index, 2, "red"));
+                    Gui.Call(form, "lvMain_AfterSubLabelEdit", lv, new SubLabelEditEventArgs(Gui.Row(lv, "a.zzz").Index, 2, "red"));
                     Gui.Pump();
                     Activate(form, lv, "sub");
                     Assert.Equal(Path.Combine(dir, "sub"), location.Text);
                     Gui.Call(form, "History_ButtonClick", Gui.Get<ToolStripSplitButton>(form, "mnHistoryBack"), EventArgs.Empty);
                     Activate(form, lv, "red");
                     Assert.Equal(dir + "|red", location.Text);
-                    Assert.Null(Row(lv, "b.zzz"));
+                    Assert.Null(Gui.Row(lv, "b.zzz"));
                     var dialogs = Gui.Answer(DialogResult.Cancel);
                     Activate(form, lv, "a.zzz");
                     Assert.Contains(dialogs, d => d.StartsWith("ファイルを開くプログラムを選んでください"));
@@ -68,28 +54,26 @@ namespace TelviMex.Tests
         [Fact]
         public void TaggingByTheTagColumnAndByDroppingOnATag()
         {
-            string dir = Gui.TempDir();
-            File.WriteAllText(Path.Combine(dir, "a.txt"), "a");
-            File.WriteAllText(Path.Combine(dir, "b.txt"), "b");
+            string dir = Gui.TempDir("a.txt", "b.txt");
             Gui.Run(() =>
             {
-                using (MainForm form = Show(dir))
+                using (MainForm form = Gui.Show(dir))
                 {
                     ListViewEx lv = Gui.Get<ListViewEx>(form, "lvMain");
-                    var edit = new SubLabelEditEventArgs(Row(lv, "a.txt").Index, 2, "red");
+                    var edit = new SubLabelEditEventArgs(Gui.Row(lv, "a.txt").Index, 2, "red");
                     Gui.Call(form, "lvMain_BeforeSubLabelEdit", lv, edit);
                     Gui.Call(form, "lvMain_AfterSubLabelEdit", lv, edit);
                     Gui.Pump();
-                    Assert.Equal("red, txt", Row(lv, "a.txt").SubItems[2].Text);
-                    Assert.NotNull(Row(lv, "red"));
-                    Assert.NotNull(Row(Gui.Get<ListView>(form, "lvTag"), "red"));
+                    Assert.Equal("red, txt", Gui.Row(lv, "a.txt").SubItems[2].Text);
+                    Assert.NotNull(Gui.Row(lv, "red"));
+                    Assert.NotNull(Gui.Row(Gui.Get<ListView>(form, "lvTag"), "red"));
 
                     DataObject data = new DataObject();
-                    data.SetData("TelviMexItems", new[] { (ListViewItemTag)Row(lv, "b.txt").Tag });
-                    Point onTag = lv.PointToScreen(Row(lv, "red").Bounds.Location + new Size(3, 3));
+                    data.SetData("TelviMexItems", new[] { (ListViewItemTag)Gui.Row(lv, "b.txt").Tag });
+                    Point onTag = lv.PointToScreen(Gui.Row(lv, "red").Bounds.Location + new Size(3, 3));
                     Gui.Call(form, "lvMain_DragDrop", lv, new DragEventArgs(data, 0, onTag.X, onTag.Y, DragDropEffects.All, DragDropEffects.Link));
                     Gui.Pump();
-                    Assert.Equal("red, txt", Row(lv, "b.txt").SubItems[2].Text);
+                    Assert.Equal("red, txt", Gui.Row(lv, "b.txt").SubItems[2].Text);
                 }
             });
         }
@@ -97,36 +81,31 @@ namespace TelviMex.Tests
         [Fact]
         public void RenamingAndDeletingAfterConfirmation()
         {
-            string dir = Gui.TempDir();
-            File.WriteAllText(Path.Combine(dir, "a.txt"), "a");
-            File.WriteAllText(Path.Combine(dir, "b.txt"), "b");
+            string dir = Gui.TempDir("a.txt", "b.txt");
             Gui.Run(() =>
             {
-                using (MainForm form = Show(dir))
+                using (MainForm form = Gui.Show(dir))
                 {
                     ListViewEx lv = Gui.Get<ListViewEx>(form, "lvMain");
-                    Gui.Call(form, "lvMain_AfterLabelEdit", lv, new LabelEditEventArgs(Row(lv, "a.txt").Index, "c.txt"));
-                    Gui.Pump(1500);
+                    Gui.Call(form, "lvMain_AfterLabelEdit", lv, new LabelEditEventArgs(Gui.Row(lv, "a.txt").Index, "c.txt"));
                     Assert.True(File.Exists(Path.Combine(dir, "c.txt")));
-                    Assert.NotNull(Row(lv, "c.txt"));
-                    Assert.Null(Row(lv, "a.txt"));
+                    Assert.True(Gui.PumpUntil(() => Gui.Row(lv, "c.txt") != null && Gui.Row(lv, "a.txt") == null));
 
-                    Gui.Call(form, "lvMain_AfterSubLabelEdit", lv, new SubLabelEditEventArgs(Row(lv, "c.txt").Index, 2, "red"));
-                    Gui.Call(form, "lvMain_AfterSubLabelEdit", lv, new SubLabelEditEventArgs(Row(lv, "b.txt").Index, 2, "blue"));
+                    Gui.Call(form, "lvMain_AfterSubLabelEdit", lv, new SubLabelEditEventArgs(Gui.Row(lv, "c.txt").Index, 2, "red"));
+                    Gui.Call(form, "lvMain_AfterSubLabelEdit", lv, new SubLabelEditEventArgs(Gui.Row(lv, "b.txt").Index, 2, "blue"));
                     Gui.Pump();
                     var dialogs = Gui.Answer(DialogResult.Yes);
-                    Gui.Call(form, "lvMain_AfterLabelEdit", lv, new LabelEditEventArgs(Row(lv, "red").Index, "Blue "));
+                    Gui.Call(form, "lvMain_AfterLabelEdit", lv, new LabelEditEventArgs(Gui.Row(lv, "red").Index, "Blue "));
                     Gui.Pump();
                     Assert.Single(dialogs);
-                    Assert.Null(Row(lv, "red"));
+                    Assert.Null(Gui.Row(lv, "red"));
 
                     lv.SelectedItems.Clear();
-                    Row(lv, "b.txt").Selected = true;
+                    Gui.Row(lv, "b.txt").Selected = true;
                     Gui.Call(form, "lvMain_KeyDown", lv, new KeyEventArgs(Keys.Delete));
-                    Gui.Pump(1500);
                     Assert.Equal(2, dialogs.Count);
                     Assert.False(File.Exists(Path.Combine(dir, "b.txt")));
-                    Assert.Null(Row(lv, "b.txt"));
+                    Assert.True(Gui.PumpUntil(() => Gui.Row(lv, "b.txt") == null));
                 }
             });
         }
@@ -141,7 +120,7 @@ namespace TelviMex.Tests
                 File.WriteAllText(f, f);
             Gui.Run(() =>
             {
-                using (MainForm form = Show(dir))
+                using (MainForm form = Gui.Show(dir))
                 {
                     ListViewEx lv = Gui.Get<ListViewEx>(form, "lvMain");
                     int[] keyStates = { 8, 4, 0 };
@@ -157,14 +136,12 @@ namespace TelviMex.Tests
                     url.SetData("UniformResourceLocator", "x");
                     url.SetData(typeof(string), "http://localhost/page\nPage title");
                     Gui.Call(form, "lvMain_DragDrop", lv, new DragEventArgs(url, 0, 0, 0, DragDropEffects.All, DragDropEffects.Link));
-                    Gui.Pump(1500);
+                    Assert.True(Gui.PumpUntil(() => Gui.Row(lv, "copy.txt") != null && Gui.Row(lv, "move.txt") != null));
                     Assert.True(File.Exists(files[0]) && File.Exists(Path.Combine(dir, "copy.txt")));
                     Assert.True(!File.Exists(files[1]) && File.Exists(Path.Combine(dir, "move.txt")));
                     Assert.False(File.Exists(Path.Combine(dir, "link.txt")));
-                    Assert.Equal("filelink", ((ListViewItemTag)Row(lv, "link.txt").Tag).type);
-                    Assert.Equal("URLリンク", Row(lv, "Page title").SubItems[3].Text);
-                    Assert.NotNull(Row(lv, "copy.txt"));
-                    Assert.NotNull(Row(lv, "move.txt"));
+                    Assert.Equal("filelink", ((ListViewItemTag)Gui.Row(lv, "link.txt").Tag).type);
+                    Assert.Equal("URLリンク", Gui.Row(lv, "Page title").SubItems[3].Text);
                 }
             });
         }

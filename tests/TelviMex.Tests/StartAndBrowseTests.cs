@@ -8,16 +8,10 @@ namespace TelviMex.Tests
 {
     public class StartAndBrowseTests
     {
-        static string[] Names(ListView lv)
-        {
-            return lv.Items.Cast<ListViewItem>().Select(i => i.Text).ToArray();
-        }
-
         [Fact]
         public void StartOpensTheSavedFolderInTheSavedView()
         {
-            string dir = Gui.TempDir();
-            File.WriteAllText(Path.Combine(dir, "a.txt"), "a");
+            string dir = Gui.TempDir("a.txt");
             TelviMexCfg cfg = Gui.Config(dir);
             cfg.ListView = (int)View.Details;
             cfg.StatusBarShow = false;
@@ -28,7 +22,7 @@ namespace TelviMex.Tests
                     ListView lv = Gui.Get<ListView>(form, "lvMain");
                     Assert.Equal(View.Details, lv.View);
                     Assert.False(Gui.Get<StatusStrip>(form, "statusStrip1").Visible);
-                    Assert.Contains("a.txt", Names(lv));
+                    Assert.Contains("a.txt", Gui.Names(lv));
                     Assert.Equal(dir, Gui.Get<ToolStripTextBox>(form, "txLocation").Text);
                 }
             });
@@ -37,7 +31,7 @@ namespace TelviMex.Tests
             Gui.Run(() =>
             {
                 using (MainForm form = new MainForm())
-                    Assert.Empty(Names(Gui.Get<ListView>(form, "lvMain")));
+                    Assert.Empty(Gui.Names(Gui.Get<ListView>(form, "lvMain")));
             });
         }
 
@@ -62,8 +56,8 @@ namespace TelviMex.Tests
                     Assert.Equal("draft, txt", file.SubItems[2].Text);
                     Assert.Equal("txtファイル", file.SubItems[3].Text);
                     // Auto tags become tag items while AutoTagShow is on.
-                    Assert.Contains("draft", Names(lv));
-                    Assert.Contains("txt", Names(lv));
+                    Assert.Contains("draft", Gui.Names(lv));
+                    Assert.Contains("txt", Gui.Names(lv));
                 }
             });
         }

@@ -13,30 +13,6 @@ namespace TelviMex.Tests
     /// </summary>
     public class WindowTests
     {
-        static string[] Names(ListView lv)
-        {
-            return lv.Items.Cast<ListViewItem>().Select(i => i.Text).ToArray();
-        }
-
-        static ListViewItem Row(ListView lv, string text)
-        {
-            return lv.Items.Cast<ListViewItem>().Single(i => i.Text == text);
-        }
-
-        static MainForm Show(string dir)
-        {
-            TelviMexCfg cfg = Gui.Config(dir);
-            cfg.AutoTagShow = false;
-            cfg.ListSortWithType = true;
-            cfg.TagDispStyle = 1;
-            cfg.SideBar = 1;
-            cfg.StatusBarShow = cfg.NaviBarShow = cfg.FilterBarShow = true;
-            MainForm form = new MainForm();
-            form.Show();
-            Gui.Pump();
-            return form;
-        }
-
         [Fact]
         public void ViewsSortingStatusBarsAndRefresh()
         {
@@ -46,22 +22,22 @@ namespace TelviMex.Tests
             Directory.CreateDirectory(Path.Combine(dir, "zdir"));
             Gui.Run(() =>
             {
-                using (MainForm form = Show(dir))
+                using (MainForm form = Gui.Show(dir))
                 {
                     ListViewEx lv = Gui.Get<ListViewEx>(form, "lvMain");
                     Gui.Call(form, "mnViewDetail_Click", null, EventArgs.Empty);
                     Assert.Equal(View.Details, lv.View);
                     Gui.Call(lv, "OnColumnClick", new ColumnClickEventArgs(1));
-                    Assert.Equal(new[] { "zdir", "small.txt", "big.txt" }, Names(lv));
+                    Assert.Equal(new[] { "zdir", "small.txt", "big.txt" }, Gui.Names(lv));
                     Gui.Call(lv, "OnColumnClick", new ColumnClickEventArgs(1));
-                    Assert.Equal(new[] { "big.txt", "small.txt", "zdir" }, Names(lv));
+                    Assert.Equal(new[] { "big.txt", "small.txt", "zdir" }, Gui.Names(lv));
                     lv.DoSortByType = false;
                     Gui.Call(lv, "OnColumnClick", new ColumnClickEventArgs(0));
-                    Assert.Equal(new[] { "big.txt", "small.txt", "zdir" }, Names(lv));
+                    Assert.Equal(new[] { "big.txt", "small.txt", "zdir" }, Gui.Names(lv));
                     Gui.Call(form, "mnViewTile_Click", null, EventArgs.Empty);
                     Assert.Equal(View.Tile, lv.View);
 
-                    Row(lv, "big.txt").Selected = true;
+                    Gui.Row(lv, "big.txt").Selected = true;
                     Gui.Call(form, "ListView_SelectedIndexChanged", lv, EventArgs.Empty);
                     Assert.StartsWith("txtファイル  サイズ：9 byte", Gui.Get<ToolStripStatusLabel>(form, "laStatus").Text);
 
@@ -80,7 +56,7 @@ namespace TelviMex.Tests
                     File.WriteAllText(Path.Combine(dir, "telvimex.miml"),
                         "<miml version=\"1.0\"><tagging type=\"file\"><item name=\"small.txt\" tag=\"outside\" /></tagging></miml>");
                     Gui.Call(form, "mnViewRefresh_Click", null, EventArgs.Empty);
-                    Assert.Equal("outside, txt", Row(lv, "small.txt").SubItems[2].Text);
+                    Assert.Equal("outside, txt", Gui.Row(lv, "small.txt").SubItems[2].Text);
                 }
             });
         }
@@ -88,18 +64,16 @@ namespace TelviMex.Tests
         [Fact]
         public void TagDisplayModesHideTagsOrTaggedItems()
         {
-            string dir = Gui.TempDir();
-            File.WriteAllText(Path.Combine(dir, "a.txt"), "a");
-            File.WriteAllText(Path.Combine(dir, "b.txt"), "b");
+            string dir = Gui.TempDir("a.txt", "b.txt");
             File.WriteAllText(Path.Combine(dir, "telvimex.miml"),
                 "<miml version=\"1.0\"><tagging type=\"file\"><item name=\"a.txt\" tag=\"red\" /></tagging>" +
                 "<tagging type=\"tag\"><item name=\"red\" tag=\"colour\" /></tagging></miml>");
             Gui.Run(() =>
             {
-                using (MainForm form = Show(dir))
+                using (MainForm form = Gui.Show(dir))
                 {
                     ListView lv = Gui.Get<ListView>(form, "lvMain");
-                    Func<string> shown = () => string.Join(",", Names(lv).Where(n => !n.StartsWith("telvimex")).OrderBy(n => n));
+                    Func<string> shown = () => string.Join(",", Gui.Names(lv).Where(n => !n.StartsWith("telvimex")).OrderBy(n => n));
                     Assert.Equal("a.txt,b.txt,colour,red", shown());
                     Gui.Call(form, "mnTagDisable_Click", null, EventArgs.Empty);
                     Assert.Equal("a.txt,b.txt", shown());
@@ -148,19 +122,18 @@ namespace TelviMex.Tests
         [Fact]
         public void PropertyWindowListsRowsPerItemType()
         {
-            string dir = Gui.TempDir();
-            File.WriteAllText(Path.Combine(dir, "a.txt"), "a");
+            string dir = Gui.TempDir("a.txt");
             File.WriteAllText(Path.Combine(dir, "telvimex.miml"),
                 "<miml version=\"1.0\"><link type=\"urllink\"><item name=\"site\" path=\"http://localhost/\" /></link></miml>");
             Gui.Run(() =>
             {
-                using (MainForm form = Show(dir))
+                using (MainForm form = Gui.Show(dir))
                 {
                     ListView lv = Gui.Get<ListView>(form, "lvMain");
                     foreach (string name in new[] { "a.txt", "site" })
                     {
                         lv.SelectedItems.Clear();
-                        Row(lv, name).Selected = true;
+                        Gui.Row(lv, name).Selected = true;
                         Gui.Call(form, "lvMain_KeyDown", lv, new KeyEventArgs(Keys.Enter | Keys.Alt));
                         PropertyForm prop = Application.OpenForms.OfType<PropertyForm>().Single();
                         Assert.Equal(name + " のプロパティ", prop.Text);
@@ -182,7 +155,7 @@ namespace TelviMex.Tests
             Directory.CreateDirectory(Path.Combine(dir, "last"));
             Gui.Run(() =>
             {
-                MainForm form = Show(dir);
+                MainForm form = Gui.Show(dir);
                 TelviMexCfg.Default.ShowExitConfirm = true;
                 Gui.Get<ToolStripTextBox>(form, "txLocation").Text = Path.Combine(dir, "last");
                 Gui.Call(form, "btPathGo_Click", null, EventArgs.Empty);
