@@ -173,7 +173,12 @@ namespace TelviMex.Cow.ExtendedListView
                         if (!(this.BeforeSubLabelEdit == null))
                             this.BeforeSubLabelEdit(this, ea);
                         if (ea.CancelEdit == false)
+                        {
+                            // Mono has begun its own label edit on this click; taking the focus
+                            // back ends it before the sub-item box opens.
+                            this.Focus();
                             this.labelEdit.Bind(info.Item, subIndex);
+                        }
                     }
                 }
             }
