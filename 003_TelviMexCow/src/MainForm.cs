@@ -779,13 +779,13 @@ namespace TelviMex.Cow
             // The tag keeps the Item and the list count at insertion time. Later updates replace
             // tag.item in place.
             lvi.Tag = new ListViewItemTag(item, this.lvMain.Items.Count);
+            // タグであれば、lvTag にも追加
             // The copy for lvTag is made before lvi joins lvMain: Mono cannot clone an item that a
             // list view holds during BeginUpdate.
-            ListViewItem tli = (ListViewItem)lvi.Clone();
+            ListViewItem tli = (updateTagList && item.Type == "tag") ? (ListViewItem)lvi.Clone() : null;
             this.lvMain.Items.Add(lvi);
 
-            // タグであれば、lvTag にも追加
-            if (updateTagList && item.Type == "tag")
+            if (tli != null)
             {
                 // The clone gets the same ListViewItemTag object, so an update that replaces
                 // tag.item through one list is seen through the other as well.
