@@ -109,6 +109,8 @@ namespace TelviMex.Cow
 
 		private void mnClear_Click(object sender, EventArgs e)
 		{
+			// Mono's TextBox throws while replacing a selected text, so the selection goes first.
+			this.tx.SelectionLength = 0;
 			this.tx.Text = "";
 			// The buffer is dropped too, so pending output cannot reappear on the next tick.
 			this.buf = new StringBuilder();

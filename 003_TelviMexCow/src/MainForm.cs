@@ -517,6 +517,16 @@ namespace TelviMex.Cow
             // History gets an entry only when navigation actually changed something.
             if (navigate(path) != UpdateFlags.None)
                 history.Go(core.LocationTitle, core.Location);
+            // Mono puts the bars in rows, by tab index, only when the window first lays them
+            // out, and a bar whose width changes then keeps its saved place, over the other bar
+            // in its row. So the bars get their widths now and the menu bar comes first. Mono
+            // sizes a panel by its bars' present widths, not by those rows, so the top panel
+            // keeps the height of its rows.
+            foreach (ToolStrip bar in new ToolStrip[] { tlNavigate, tlFilter, tlMenu })
+                bar.Width = bar.GetPreferredSize(Size.Empty).Width;
+            tlNavigate.TabIndex = tlMenu.TabIndex + 1;
+            if (Type.GetType("Mono.Runtime") != null)
+                toolStripContainer1.TopToolStripPanel.AutoSize = false;
         }
 
         /// <summary>
@@ -543,6 +553,10 @@ namespace TelviMex.Cow
             if (setting.InitSaveLastUI)
             {
                 setting.StatusBarShow = statusStrip1.Visible;
+                // Visible can read false once the form is closed, so the bars' shown state is taken
+                // from the mediators the view menu sets.
+                setting.NaviBarShow = naviMediator.State == State.Show;
+                setting.FilterBarShow = filterMediator.State != FilterState.Hide;
                 setting.SideBar = sidebarMediator.State;
                 setting.SideBarWidth = splitContainer1.SplitterDistance;
                 setting.NaviBarPosLeft = tlNavigate.Location.X;
@@ -1140,6 +1154,8 @@ namespace TelviMex.Cow
                 this.filterMediator.State = FilterState.Show;
             else
                 this.filterMediator.State = FilterState.Hide;
+            // Mono docks a panel whose bar is shown again only when the window is laid out.
+            toolStripContainer1.PerformLayout();
         }
 
         private void mnViewNavibar_Click(object sender, EventArgs e)
@@ -1259,7 +1275,8 @@ namespace TelviMex.Cow
                 data.SetData(typeof(string), urls[0]);
             }
 
-            this.DoDragDrop(data, DragDropEffects.All);
+            // Link is allowed as well, since ListView_DragOver answers Link over a tag item.
+            this.DoDragDrop(data, DragDropEffects.All | DragDropEffects.Link);
         }
 
         private void ListView_DragEnter(object sender, DragEventArgs e)
@@ -1614,6 +1631,8 @@ namespace TelviMex.Cow
         private void mnFilterByJs_Click(object sender, EventArgs e)
         {
             filterTypeMediator.State = FilterType.Js;
+            // The drop-down's longer text widens the bar, which Mono does not do by itself.
+            tlFilter.Width = tlFilter.GetPreferredSize(Size.Empty).Width;
             txFilter.Focus();
         }
 
@@ -1715,6 +1734,8 @@ namespace TelviMex.Cow
                             {
                                 this.frmFilterOut.AppendText("\r\n-----\r\n");
                                 this.frmFilterOut.AppendText(wo.output);
+                                // Taken off first, as an earlier opening may have added it already.
+                                wo.Append -= new StringAppendEventHandler(wo_Append);
                                 wo.Append += new StringAppendEventHandler(wo_Append);
                             }
                         }
@@ -1826,11 +1847,13 @@ namespace TelviMex.Cow
             while (this.core.RemovedItem.Count > 0)
             {
                 Item item = this.core.RemovedItem.Dequeue();
-                foreach (ListViewItem lvi in this.lvMain.Items)
+                // A tag item is listed in lvTag as well.
+                foreach (ListView lv in new ListView[] { this.lvMain, this.lvTag })
+                foreach (ListViewItem lvi in lv.Items)
                 {
                     if (object.ReferenceEquals(((ListViewItemTag)lvi.Tag).item, item))
                     {
-                        this.lvMain.Items.Remove(lvi);
+                        lv.Items.Remove(lvi);
                     }
                 }
             }

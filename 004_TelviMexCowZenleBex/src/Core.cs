@@ -443,9 +443,9 @@ namespace TelviMex.Cow.ZenleBex
 				}
 			} while(false);
 
-			// Auto tags gathered from this folder's names become tag items only when no real tag
-			// of the same name exists.
-			if (showAutoTagAsItem)
+			// While auto tags are on, auto tags gathered from this folder's names become tag items
+			// only when no real tag of the same name exists.
+			if (showAutoTagAsItem && autoTagEnabled)
 			{
 				String[] autoTags = Item.AutoTagging.AllTags;
 				Dictionary<String, Item> tags = keyIndex[ItemType.Tag];
@@ -601,6 +601,15 @@ namespace TelviMex.Cow.ZenleBex
 					}catch(ItemAlreadyExistsException exc){
 						throw new IOException("その名前はすでに存在しています。", exc);
 					}
+					// Like a renamed file, the link is replaced by a new item that keeps the old index.
+					Item newLink = item.Type == ItemType.FileLink ? new FileLinkItem(item.Index, newName, item.FullName)
+						: item.Type == ItemType.DirLink ? (Item)new DirLinkItem(item.Index, newName, item.FullName)
+						: new UrlLinkItem(item.Index, newName, item.FullName);
+					all[item.Index] = newLink;
+					List<Item> links = category[item.Type];
+					links[links.IndexOf(item)] = newLink;
+					updatedItem.Enqueue(newLink);
+					ItemUpdated(this, new EventArgs());
         			break;
         	}
         }

@@ -66,6 +66,31 @@ namespace TelviMex.Tests
         }
 
         [Fact]
+        public void OutputWindowGetsEachLineOnceAfterItIsReopened()
+        {
+            string dir = Gui.TempDir("only.txt");
+            Gui.Run(() =>
+            {
+                using (MainForm form = Gui.Show(dir))
+                {
+                    Gui.Get<ToolStripTextBox>(form, "txFilter").Text = "window.println('<' + item.name + '>') || true";
+                    Gui.Call(form, "mnFilterByJs_Click", null, EventArgs.Empty);
+                    Gui.Call(form, "btFilterRun_Click", null, EventArgs.Empty);
+                    Gui.Call(form, "mnFilterOutput_Click", null, EventArgs.Empty);
+                    Gui.Call(Gui.Get<FilterOutput>(form, "frmFilterOut"), "mnClose_Click", null, EventArgs.Empty);
+                    Gui.Call(form, "mnFilterOutput_Click", null, EventArgs.Empty);
+                    FilterOutput output = Gui.Get<FilterOutput>(form, "frmFilterOut");
+                    Gui.Call(form, "mnViewRefresh_Click", null, EventArgs.Empty);
+                    Gui.Pump(700);
+                    // Once from what was printed before the window opened, once from the refresh.
+                    string text = Gui.Get<TextBox>(output, "tx").Text;
+                    Assert.Equal(2, text.Split(new[] { "<only.txt>" }, StringSplitOptions.None).Length - 1);
+                    output.Close();
+                }
+            });
+        }
+
+        [Fact]
         public void FiltersApplyToTheListAndAnInvalidOneIsDropped()
         {
             string dir = Gui.TempDir();

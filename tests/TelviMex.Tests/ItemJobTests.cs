@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.Drawing;
 using System.IO;
 using System.Linq;
@@ -54,7 +55,7 @@ namespace TelviMex.Tests
         [Fact]
         public void TaggingByTheTagColumnAndByDroppingOnATag()
         {
-            string dir = Gui.TempDir("a.txt", "b.txt");
+            string dir = Gui.TempDir("a.txt", "b.txt", "c.txt", "d.txt");
             Gui.Run(() =>
             {
                 using (MainForm form = Gui.Show(dir))
@@ -74,6 +75,16 @@ namespace TelviMex.Tests
                     Gui.Call(form, "lvMain_DragDrop", lv, new DragEventArgs(data, 0, onTag.X, onTag.Y, DragDropEffects.All, DragDropEffects.Link));
                     Gui.Pump();
                     Assert.Equal("red, txt", Gui.Row(lv, "b.txt").SubItems[2].Text);
+
+                    // A real mouse drag of two items onto the tag item: c.txt is clicked, then d.txt
+                    // is pressed with Shift, so that both stay selected, and dragged.
+                    Func<string, Point> at = text => lv.PointToScreen(Gui.Row(lv, text).GetBounds(ItemBoundsPortion.Label).Location + new Size(8, 6));
+                    Point c = at("c.txt"), d = at("d.txt"), red = at("red");
+                    string moves = string.Concat(Enumerable.Range(1, 6).Select(i => " mousemove " + d.X + " " + (d.Y + (red.Y - d.Y) * i / 6) + " sleep 0.1"));
+                    Process xdotool = Process.Start("xdotool", "mousemove " + c.X + " " + c.Y + " click 1 sleep 0.3 keydown shift mousemove " +
+                        d.X + " " + d.Y + " sleep 0.2 mousedown 1 sleep 0.2" + moves + " sleep 0.3 mouseup 1 keyup shift");
+                    Assert.True(Gui.PumpUntil(() => xdotool.HasExited && Gui.Row(lv, "d.txt").SubItems[2].Text == "red, txt"));
+                    Assert.Equal("red, txt", Gui.Row(lv, "c.txt").SubItems[2].Text);
                 }
             });
         }
@@ -82,6 +93,8 @@ namespace TelviMex.Tests
         public void RenamingAndDeletingAfterConfirmation()
         {
             string dir = Gui.TempDir("a.txt", "b.txt");
+            File.WriteAllText(Path.Combine(dir, "telvimex.miml"),
+                "<miml version=\"1.0\"><link type=\"urllink\"><item name=\"site\" path=\"http://localhost/\" /></link></miml>");
             Gui.Run(() =>
             {
                 using (MainForm form = Gui.Show(dir))
@@ -106,6 +119,27 @@ namespace TelviMex.Tests
                     Assert.Equal(2, dialogs.Count);
                     Assert.False(File.Exists(Path.Combine(dir, "b.txt")));
                     Assert.True(Gui.PumpUntil(() => Gui.Row(lv, "b.txt") == null));
+
+                    // A tag leaves the list and the tag sidebar.
+                    ListView lvTag = Gui.Get<ListView>(form, "lvTag");
+                    Assert.NotNull(Gui.Row(lvTag, "blue"));
+                    lv.SelectedItems.Clear();
+                    Gui.Row(lv, "blue").Selected = true;
+                    Gui.Call(form, "lvMain_KeyDown", lv, new KeyEventArgs(Keys.Delete));
+                    Assert.True(Gui.PumpUntil(() => Gui.Row(lv, "blue") == null && Gui.Row(lvTag, "blue") == null));
+
+                    // A link renamed twice is then deleted; the folder's file keeps none of its names.
+                    foreach (string[] rename in new[] { new[] { "site", "web" }, new[] { "web", "page" } })
+                    {
+                        Gui.Call(form, "lvMain_AfterLabelEdit", lv, new LabelEditEventArgs(Gui.Row(lv, rename[0]).Index, rename[1]));
+                        Gui.Pump();
+                    }
+                    lv.SelectedItems.Clear();
+                    Gui.Row(lv, "page").Selected = true;
+                    Gui.Call(form, "lvMain_KeyDown", lv, new KeyEventArgs(Keys.Delete));
+                    Assert.True(Gui.PumpUntil(() => Gui.Row(lv, "page") == null));
+                    Gui.Call(form, "mnViewRefresh_Click", null, EventArgs.Empty);
+                    Assert.DoesNotContain("localhost", File.ReadAllText(Path.Combine(dir, "telvimex.miml")));
                 }
             });
         }

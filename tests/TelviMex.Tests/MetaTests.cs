@@ -74,6 +74,24 @@ namespace TelviMex.Tests
             AutoTaggingSetting off = new AutoTaggingSetting();
             off.BracketsAsTag = false;
             Assert.Equal(new[] { "md" }, new AutoTagging(off).getTags("(a).md"));
+
+            // Auto tags become tag items only while auto tags are on, whatever the show option says.
+            string dir = Gui.TempDir("photo[trip].jpg");
+            Core core = new Core();
+            core.ShowAutoTagAsItem = true;
+            try
+            {
+                core.AutoTagEnabled = false;
+                core.navigate(dir);
+                Assert.Empty(core.Category(ItemType.Tag));
+                core.AutoTagEnabled = true;
+                core.navigate(dir, true);
+                Assert.Equal(new[] { "trip", "jpg" }, core.Category(ItemType.Tag).Select(i => i.Name));
+            }
+            finally
+            {
+                core.AutoTagEnabled = true;
+            }
         }
 
         [Fact]

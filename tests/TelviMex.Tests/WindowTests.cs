@@ -149,6 +149,35 @@ namespace TelviMex.Tests
         }
 
         [Fact]
+        public void MenusStayClearOfTheNavigationBarAfterAStartWithOverlappingPositions()
+        {
+            // A short start folder, so that both bars fit in one row.
+            TelviMexCfg cfg = Gui.Config(Path.GetPathRoot(Gui.TempDir()));
+            cfg.MainWndWidth = 600;
+            cfg.NaviBarShow = cfg.MenuBarShow = true;
+            cfg.NaviBarPosPanel = cfg.MenuBarPosPanel = "top";
+            cfg.NaviBarPosLeft = 200;
+            cfg.MenuBarPosLeft = cfg.NaviBarPosTop = cfg.MenuBarPosTop = 0;
+            Gui.Run(() =>
+            {
+                using (MainForm form = new MainForm())
+                {
+                    form.Show();
+                    Gui.Pump(1000);
+                    ToolStrip menu = Gui.Get<ToolStrip>(form, "tlMenu");
+                    ToolStrip navi = Gui.Get<ToolStrip>(form, "tlNavigate");
+                    ToolStripPanel top = Gui.Get<ToolStripContainer>(form, "toolStripContainer1").TopToolStripPanel;
+                    foreach (ToolStripItem item in menu.Items)
+                    {
+                        var bounds = new System.Drawing.Rectangle(menu.Left + item.Bounds.Left, menu.Top + item.Bounds.Top, item.Width, item.Height);
+                        Assert.True(top.ClientRectangle.Contains(bounds), item.Text + " " + bounds + " outside " + top.ClientRectangle);
+                        Assert.False(navi.Bounds.IntersectsWith(bounds), item.Text + " " + bounds + " under " + navi.Bounds);
+                    }
+                }
+            });
+        }
+
+        [Fact]
         public void ExitAsksSavesTheWindowAndTheNextStartRestoresIt()
         {
             string dir = Gui.TempDir();
@@ -162,6 +191,8 @@ namespace TelviMex.Tests
                 Gui.Call(form, "mnViewDetail_Click", null, EventArgs.Empty);
                 Gui.Call(form, "mnTagHideItem_Click", null, EventArgs.Empty);
                 Gui.Call(form, "mnViewStatusBar_Click", null, EventArgs.Empty);
+                Gui.Call(form, "mnViewNavibar_Click", null, EventArgs.Empty);
+                Gui.Call(form, "mnViewFilterBar_Click", null, EventArgs.Empty);
                 form.Left = 123;
                 var dialogs = Gui.Answer(DialogResult.No);
                 form.Close();
@@ -185,6 +216,8 @@ namespace TelviMex.Tests
                     Assert.Equal(View.Details, Gui.Get<ListView>(form, "lvMain").View);
                     Assert.True(Gui.Get<ToolStripMenuItem>(form, "mnTagHideItem").Checked);
                     Assert.False(Gui.Get<ToolStripMenuItem>(form, "mnViewStatusBar").Checked);
+                    Assert.False(Gui.Get<ToolStripMenuItem>(form, "mnViewNavibar").Checked);
+                    Assert.False(Gui.Get<ToolStripMenuItem>(form, "mnViewFilterBar").Checked);
                     Assert.Equal(123, form.Left);
                 }
             });
