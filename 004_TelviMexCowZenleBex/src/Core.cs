@@ -602,9 +602,7 @@ namespace TelviMex.Cow.ZenleBex
 						throw new IOException("その名前はすでに存在しています。", exc);
 					}
 					// Like a renamed file, the link is replaced by a new item that keeps the old index.
-					Item newLink = item.Type == ItemType.FileLink ? new FileLinkItem(item.Index, newName, item.FullName)
-						: item.Type == ItemType.DirLink ? (Item)new DirLinkItem(item.Index, newName, item.FullName)
-						: new UrlLinkItem(item.Index, newName, item.FullName);
+					Item newLink = newLinkItem(item.Type, item.Index, newName, item.FullName);
 					all[item.Index] = newLink;
 					List<Item> links = category[item.Type];
 					links[links.IndexOf(item)] = newLink;
@@ -684,25 +682,29 @@ namespace TelviMex.Cow.ZenleBex
         	
 			linkInfo.AddLink(type, newName, path);
 			
+			Item newItem = newLinkItem(type, all.Count, newName, linkInfo.GetSymbolicLink(type, newName));
+			regItem(type, newItem);
+			addedItem.Enqueue(newItem);
+			ItemAdded(this, new EventArgs());
+        }
+        
+        // type: {filelink, dirlink, urllink}; any other type gives null.
+        private Item newLinkItem(String type, int index, String name, String fullName)
+        {
 			Item newItem = null;
 			switch(type)
 			{
 				case(ItemType.FileLink):
-					newItem = new FileLinkItem(all.Count, newName, 
-					                         linkInfo.GetSymbolicLink(type, newName));
+					newItem = new FileLinkItem(index, name, fullName);
 					break;
 				case(ItemType.DirLink):
-					newItem = new DirLinkItem(all.Count, newName, 
-					                         linkInfo.GetSymbolicLink(type, newName));
+					newItem = new DirLinkItem(index, name, fullName);
 					break;
 				case(ItemType.UrlLink):
-					newItem = new UrlLinkItem(all.Count, newName, 
-					                         linkInfo.GetSymbolicLink(type, newName));
+					newItem = new UrlLinkItem(index, name, fullName);
 					break;
 			}
-			regItem(type, newItem);
-			addedItem.Enqueue(newItem);
-			ItemAdded(this, new EventArgs());
+			return newItem;
         }
         
         public void refresh(){
