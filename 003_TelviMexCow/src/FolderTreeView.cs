@@ -85,18 +85,20 @@ namespace TelviMex.Cow
             // An empty segment, as after a trailing separator, ends the walk.
             for (int i = 0; i < dirs.Length && dirs[i].Length > 0; ++i)
             {
+                TreeNode found = null;
                 foreach (TreeNode n in children)
                 {
                     if (n.Text.ToLower() == dirs[i].ToLower())
                     {
-                        node = n;
+                        found = n;
                         break;
                     }
                 }
                 // Stops at the first name that is not found; the deepest match found so far is
                 // still selected.
-                if (node == null)
+                if (found == null)
                     break;
+                node = found;
                 // Called directly so the children exist before matching the next name, without
                 // visibly expanding the node.
                 OnBeforeExpand(new TreeViewCancelEventArgs(node, false, TreeViewAction.Expand));

@@ -163,6 +163,8 @@ namespace TelviMex.Cow
             dbg.p("### TelviMex起動 ###");
             
             core = new Core();
+            // The watcher's changes to the item lists are made on lvMain's thread, which reads them.
+            core.SynchronizingObject = lvMain;
             // BeginInvoke posts the handler to the thread that owns lvMain, so the list is changed
             // on the UI thread whichever thread raises the event. The call returns before the
             // handler runs.
@@ -1137,6 +1139,8 @@ namespace TelviMex.Cow
 
         private void mnFileOpen_Click(object sender, EventArgs e)
         {
+            if (lvMain.SelectedItems.Count == 0)
+                return;
             ListView_ItemActivate(lvMain, e);
         }
 
@@ -1360,7 +1364,7 @@ namespace TelviMex.Cow
             {
                 dropItemOnTag(lvMain, e);
             }
-            else if (e.Data.GetDataPresent("FileName"))
+            else if (e.Data.GetDataPresent("FileDrop"))
             {
                 string[] paths = e.Data.GetData("FileDrop") as string[];
                 // A right-button drop stores the paths and asks through the menu. Each menu
@@ -1528,7 +1532,7 @@ namespace TelviMex.Cow
                                 Microsoft.VisualBasic.FileIO.FileSystem.MoveDirectory(src, dst, true);
                         }
                     }
-                    catch (IOException e)
+                    catch (Exception e)
                     {
                         MessageBoxEx.Alert(e.Message);
                     }
@@ -1982,7 +1986,7 @@ namespace TelviMex.Cow
                     string LabelToCheck = e.Label.Trim().ToLower();
                     foreach (Item item in tags)
                     {
-                        if (item.Name.ToLower() == LabelToCheck)
+                        if (!item.IsRemoved && item.Name.ToLower() == LabelToCheck)
                         {
                             found = true;
                             break;

@@ -59,6 +59,14 @@ namespace TelviMex.Cow.ZenleBex
 
 		public event EventHandler ItemRemoved;
 		
+		/// <summary>
+		/// The watcher's handlers, which change the item lists, run on this object's thread.
+		/// </summary>
+		public System.ComponentModel.ISynchronizeInvoke SynchronizingObject {
+			get { return fsWatcher.SynchronizingObject; }
+			set { fsWatcher.SynchronizingObject = value; }
+		}
+		
 		public Core(){
 			all = new List<Item>();
 			category = new Dictionary<string,List<Item>>();
@@ -101,8 +109,8 @@ namespace TelviMex.Cow.ZenleBex
 		}
 		
 		private void fsWatcher_Created(object sender, FileSystemEventArgs e){
-			// Handlers run on a watcher thread and may arrive after navigate has turned raising
-			// off; such late events are dropped.
+			// Handlers run on the SynchronizingObject's thread, or else a watcher thread, and may
+			// arrive after navigate has turned raising off; such late events are dropped.
 			if (!fsWatcher.EnableRaisingEvents) return;
 			String path = e.FullPath;
 			Item ni;
@@ -550,15 +558,17 @@ namespace TelviMex.Cow.ZenleBex
         		case(ItemType.Tag):
         			bool conflict = false;
         			// Renaming onto an existing tag merges the two, so afterwards the old tag item
-        			// is removed rather than replaced.
-        			foreach (String tag in taggingInfo.GetTags()) {
-        				if (tag == newName){
+        			// is removed rather than replaced. The store keeps every tag name ever used, so
+        			// only a tag item still listed counts.
+        			foreach (Item tag in category[ItemType.Tag]) {
+        				if (!tag.IsRemoved && tag.Name == newName){
         					conflict = true;
         					break;
         				}
         			}
         			String searchKey = item.Name;
-					foreach (String type in ItemType.Types) {
+					// Untyped entries, which navigate reads as well, are rewritten too.
+					foreach (String type in new List<String>(ItemType.Types) { String.Empty }) {
 						foreach (String key in taggingInfo.GetKeys(type)) {
 							List<String> tagging = new List<String>(taggingInfo.GetTagging(type, key));
 							int size = tagging.Count;
@@ -566,6 +576,7 @@ namespace TelviMex.Cow.ZenleBex
 							if (tagging.Count != size){
 								if (!tagging.Contains(newName)) tagging.Add(newName);
 								taggingInfo.SetTagging(type, key, tagging.ToArray());
+								if (type == String.Empty) continue;
 								foreach (Item targetItem in category[type]){
 									if (targetItem.Name == key){
 										targetItem.RealTag = string.Join(", ", taggingInfo.GetTagging(type, key));
@@ -582,8 +593,15 @@ namespace TelviMex.Cow.ZenleBex
 						removedItem.Enqueue(item);
 						ItemRemoved(this, new EventArgs());
 					}else{
+						// The tag's own tags move to the new name, so the old name does not come back
+						// as a registered tag on the next load.
+						taggingInfo.SetTagging("tag", newName, taggingInfo.GetTagging("tag", item.Name));
+						taggingInfo.SetTagging("tag", item.Name, new String[0]);
 						TagItem newItem = new TagItem(item.Index, newName, taggingInfo);
+						newItem.RealTag = item.RealTag;
 						all[item.Index] = newItem;
+						List<Item> tagItems = category[ItemType.Tag];
+						tagItems[tagItems.IndexOf(item)] = newItem;
 						updatedItem.Enqueue(newItem);
 						ItemUpdated(this, new EventArgs());
 					}
@@ -735,13 +753,15 @@ namespace TelviMex.Cow.ZenleBex
         			break;
         		case(ItemType.Tag):
         			String searchKey = item.Name;
-					foreach (String type in ItemType.Types) {
+					// Untyped entries, which navigate reads as well, are rewritten too.
+					foreach (String type in new List<String>(ItemType.Types) { String.Empty }) {
 						foreach (String key in taggingInfo.GetKeys(type)) {
 							List<String> tagging = new List<String>(taggingInfo.GetTagging(type, key));
 							int size = tagging.Count;
 							while (tagging.Contains(searchKey)) tagging.Remove(searchKey);
 							if (tagging.Count != size){
 								taggingInfo.SetTagging(type, key, tagging.ToArray());
+								if (type == String.Empty) continue;
 								foreach (Item targetItem in category[type]){
 									if (targetItem.Name == key){
 										targetItem.RealTag = string.Join(", ",

@@ -100,16 +100,16 @@ namespace TelviMex.Cow.ZenleBex
 				size = GetSizeStr(length);
 				createDate = info.CreationTime;
 				updateDate = info.LastWriteTime;
-				// The last dot is searched in the full path, so a dotted folder name with an
-				// extensionless file yields a "key" containing a backslash, which fails the
-				// registry lookup and falls back to that text.
-				int posi = fullname.LastIndexOf(".");
+				// The last dot is searched in the file name alone, so a dotted folder name does not
+				// give an extensionless file an extension.
+				String fileName = Path.GetFileName(fullname);
+				int posi = fileName.LastIndexOf(".");
 				if (posi == -1) {
 					fileType = "ファイル";
 				} else {
 					// key keeps the leading dot, e.g. ".txt", which is how extension keys appear
 					// under HKEY_CLASSES_ROOT.
-					String key = fullname.Substring(posi);
+					String key = fileName.Substring(posi);
 					
 					// Check FileType
 					RegistryKey regKey2 = 
@@ -124,12 +124,14 @@ namespace TelviMex.Cow.ZenleBex
 							if (regKey2b != null){
 								// これがファイルの説明になる
 								fileType = (String) regKey2b.GetValue("");
+								regKey2b.Close();
 							}
 						}
+						regKey2.Close();
 					}
 
 					// Fallback
-					if (fileType == "") {
+					if (String.IsNullOrEmpty(fileType)) {
 						// '.'の部分を除いた複写
 						fileType = key.Substring(1) + "ファイル";
 					}

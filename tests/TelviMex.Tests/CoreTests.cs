@@ -64,6 +64,8 @@ namespace TelviMex.Tests
         public void RenamingATagOntoAnotherMergesThemAndDeletingATagUntagsEveryItem()
         {
             string dir = Gui.TempDir("a.txt", "b.txt");
+            File.WriteAllText(Path.Combine(dir, "telvimex.miml"),
+                "<miml version=\"1.0\"><tagging type=\"\"><item name=\"c\" tag=\"green, blue\" /></tagging></miml>");
             Core core = Open(dir);
             core.changeTag(Find(core, ItemType.File, "a.txt"), "red");
             core.changeTag(Find(core, ItemType.File, "b.txt"), "blue, green");
@@ -72,11 +74,18 @@ namespace TelviMex.Tests
             Assert.Equal("blue", Find(core, ItemType.File, "a.txt").RealTag);
             core.renameItem(Find(core, ItemType.Tag, "green"), "lime");
             Assert.NotNull(Find(core, ItemType.Tag, "lime"));
+            Assert.Contains(core.Category(ItemType.Tag), i => i.Name == "lime");
             Assert.Equal("blue, lime", Find(core, ItemType.File, "b.txt").RealTag);
             core.deleteItem(Find(core, ItemType.Tag, "blue"));
             Assert.Null(Find(core, ItemType.Tag, "blue"));
             Assert.Equal("", Find(core, ItemType.File, "a.txt").RealTag);
             Assert.Equal("lime", Find(core, ItemType.File, "b.txt").RealTag);
+            // A tag may take the name of one merged away; untyped entries follow the renames and
+            // the delete, so no old name comes back.
+            core.renameItem(Find(core, ItemType.Tag, "lime"), "red");
+            Assert.NotNull(Find(core, ItemType.Tag, "red"));
+            core.refresh();
+            Assert.Equal(new[] { "red" }, core.Category(ItemType.Tag).Select(i => i.Name));
         }
 
         [Fact]

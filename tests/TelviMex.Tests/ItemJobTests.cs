@@ -37,6 +37,8 @@ namespace TelviMex.Tests
                 {
                     ListViewEx lv = Gui.Get<ListViewEx>(form, "lvMain");
                     ToolStripTextBox location = Gui.Get<ToolStripTextBox>(form, "txLocation");
+                    lv.SelectedItems.Clear();
+                    Gui.Call(form, "mnFileOpen_Click", null, EventArgs.Empty);
                     Gui.Call(form, "lvMain_AfterSubLabelEdit", lv, new SubLabelEditEventArgs(Gui.Row(lv, "a.zzz").Index, 2, "red"));
                     Gui.Pump();
                     Activate(form, lv, "sub");
@@ -86,6 +88,19 @@ namespace TelviMex.Tests
                     Assert.True(Gui.PumpUntil(() => xdotool.HasExited && Gui.Row(lv, "d.txt").SubItems[2].Text == "red, txt"));
                     Assert.Equal("red, txt", Gui.Row(lv, "c.txt").SubItems[2].Text);
                 }
+                // A handler that cancels the edit gets the cell's old text back.
+                using (ListViewEx list = new ListViewEx())
+                {
+                    list.AddColumn("name", "name", false, false, 100);
+                    list.AddColumn("tag", "tag", false, true, 100);
+                    list.Items.Add(new ListViewItem(new[] { "a", "old" }));
+                    list.AfterSubLabelEdit += (o, e) => e.CancelEdit = true;
+                    TextBox box = Gui.Get<TextBox>(list, "labelEdit");
+                    Gui.Call(box, "Bind", list.Items[0], 1);
+                    box.Text = "new";
+                    Gui.Call(box, "finish");
+                    Assert.Equal("old", list.Items[0].SubItems[1].Text);
+                }
             });
         }
 
@@ -102,6 +117,9 @@ namespace TelviMex.Tests
                     ListViewEx lv = Gui.Get<ListViewEx>(form, "lvMain");
                     Gui.Call(form, "lvMain_AfterLabelEdit", lv, new LabelEditEventArgs(Gui.Row(lv, "a.txt").Index, "c.txt"));
                     Assert.True(File.Exists(Path.Combine(dir, "c.txt")));
+                    // The watcher changes the item list only on the window's thread.
+                    System.Threading.Thread.Sleep(1000);
+                    Assert.DoesNotContain(Gui.Get<TelviMex.Cow.ZenleBex.Core>(form, "core").All, i => i.Name == "c.txt");
                     Assert.True(Gui.PumpUntil(() => Gui.Row(lv, "c.txt") != null && Gui.Row(lv, "a.txt") == null));
 
                     Gui.Call(form, "lvMain_AfterSubLabelEdit", lv, new SubLabelEditEventArgs(Gui.Row(lv, "c.txt").Index, 2, "red"));
@@ -176,6 +194,14 @@ namespace TelviMex.Tests
                     Assert.False(File.Exists(Path.Combine(dir, "link.txt")));
                     Assert.Equal("filelink", ((ListViewItemTag)Gui.Row(lv, "link.txt").Tag).type);
                     Assert.Equal("URLリンク", Gui.Row(lv, "Page title").SubItems[3].Text);
+
+                    // A file that may not be moved is reported.
+                    var dialogs = Gui.Answer(DialogResult.OK);
+                    DataObject denied = new DataObject();
+                    denied.SetData(DataFormats.FileDrop, new[] { "/proc/version" });
+                    denied.SetData("FileName", new[] { "/proc/version" });
+                    Gui.Call(form, "lvMain_DragDrop", lv, new DragEventArgs(denied, 4, 0, 0, DragDropEffects.All, DragDropEffects.Move));
+                    Assert.Single(dialogs);
                 }
             });
         }

@@ -52,9 +52,9 @@ namespace TelviMex.Meta.Miml
 					else if (r.IsStartElement ("tagging")) {
 						readTagging (r);
 					} else {
-						// Unknown child elements are consumed and skipped so later link and
-						// tagging blocks are still read.
-						r.ReadElementContentAsString ();
+						// Unknown child elements are skipped whole, with any elements inside them, so
+						// later link and tagging blocks are still read.
+						r.Skip ();
 					}
 				}
 				r.ReadEndElement ();

@@ -41,14 +41,14 @@ namespace TelviMex.Meta.Simple {
 
 			sw.WriteLine ("*TagTag");
 			foreach ( String tag in taggingModel.GetKeys ("tag") ) {
-				String[] item = taggingModel.GetTagging ( tag, "tag" );
+				String[] item = taggingModel.GetTagging ( "tag", tag );
 				if (item.Length > 0) {
 					sw.WriteLine (tag + "\t" + String.Join(", ", item));
 				}
 			}
 			sw.WriteLine ("*FileTag");
 			foreach ( String key in taggingModel.GetKeys ("") ) {
-				String[] item = taggingModel.GetTagging ( key, "" );
+				String[] item = taggingModel.GetTagging ( "", key );
 				if (item.Length > 0) {
 					sw.WriteLine (key + "\t" + String.Join (", ", item));
 				}

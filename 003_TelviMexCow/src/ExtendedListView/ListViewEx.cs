@@ -135,7 +135,8 @@ namespace TelviMex.Cow.ExtendedListView
                     rect.Height = TileSize.Height;
                     // The highlight is 50/255 alpha over text already drawn, so the text stays
                     // readable; it stops 4 pixels short of the tile's right and bottom edges.
-                    e.Graphics.FillRectangle(new SolidBrush(Color.FromArgb(50, SystemColors.Highlight)), new Rectangle(left + 32 + 2, top, TileSize.Width - 32 - 6, TileSize.Height - 4));
+                    using (SolidBrush brush = new SolidBrush(Color.FromArgb(50, SystemColors.Highlight)))
+                        e.Graphics.FillRectangle(brush, new Rectangle(left + 32 + 2, top, TileSize.Width - 32 - 6, TileSize.Height - 4));
                 }
             }
             else
@@ -195,13 +196,14 @@ namespace TelviMex.Cow.ExtendedListView
 
         private void labelEdit_Finish(object sender, EventArgs e)
         {
-            // CancelEdit is read straight after construction, so the new text is written back
-            // unless the constructor itself sets it.
+            // The new text is written before the handlers run, so a handler may show its own text
+            // instead; a handler that sets CancelEdit gets the old text back.
             SubLabelEditEventArgs ea = new SubLabelEditEventArgs(this.labelEdit.Item.Index, this.labelEdit.SubIndex, this.labelEdit.Text);
-            if (ea.CancelEdit == false)
-                this.labelEdit.Item.SubItems[this.labelEdit.SubIndex].Text = this.labelEdit.Text;
+            this.labelEdit.Item.SubItems[this.labelEdit.SubIndex].Text = this.labelEdit.Text;
             if (!(this.AfterSubLabelEdit == null))
                 this.AfterSubLabelEdit(this, ea);
+            if (ea.CancelEdit)
+                this.labelEdit.Item.SubItems[this.labelEdit.SubIndex].Text = this.labelEdit.OldText;
         }
         #endregion
 
