@@ -1938,15 +1938,23 @@ namespace TelviMex.Cow
         }
 
         /// <summary>
-        /// Drains the added queue and shows each item under the current filter and tag rules. Tag
-        /// items are also added to lvTag.
+        /// Drains the added queue and shows each item under the current filter, tag display mode and
+        /// tag-showing setting. Tag items that pass the mode are also added to lvTag.
         /// </summary>
         private void core_ItemAdded(object sender, EventArgs e)
         {
             while (this.core.AddedItem.Count > 0)
             {
                 Item item = this.core.AddedItem.Dequeue();
-                lvMain_addItem(item, true);
+                // The tag display mode and the tag-showing setting apply as in updateListView.
+                bool isTag = item.Type == "tag";
+                if ((isTag && tagDispMediator.State == TagDispMode.Disable)
+                    || (this.core.Tag == null && item.RealTag.Length > 0
+                        && tagDispMediator.State >= (isTag ? TagDispMode.HideTag : TagDispMode.HideItem)))
+                    continue;
+                ListViewItem lvi = lvMain_addItem(item, true);
+                if (lvi != null && isTag && !setting.ListShowTag)
+                    this.lvMain.Items.Remove(lvi);
             }
         }
 
