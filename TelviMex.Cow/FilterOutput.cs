@@ -1,7 +1,6 @@
 using System;
 using System.ComponentModel;
 using System.Drawing;
-using System.Runtime.CompilerServices;
 using System.Text;
 using System.Windows.Forms;
 
@@ -11,9 +10,9 @@ namespace TelviMex.Cow
 	{
 		private IContainer components;
 
-		private MenuStrip m;
+		private MenuStrip tlMenu;
 
-		private TextBox tx;
+		private TextBox txOutput;
 
 		private ToolStripMenuItem mnClear;
 
@@ -21,23 +20,9 @@ namespace TelviMex.Cow
 
 		private Timer tmScroll;
 
-		private EventHandler ac;
-
 		private StringBuilder buf;
 
-		public event EventHandler Clear
-		{
-			[MethodImpl(MethodImplOptions.Synchronized)]
-			add
-			{
-				this.ac = (EventHandler)Delegate.Combine(this.ac, value);
-			}
-			[MethodImpl(MethodImplOptions.Synchronized)]
-			remove
-			{
-				this.ac = (EventHandler)Delegate.Remove(this.ac, value);
-			}
-		}
+		public event EventHandler Clear;
 
 		protected override void Dispose(bool disposing)
 		{
@@ -51,23 +36,23 @@ namespace TelviMex.Cow
 		private void InitializeComponent()
 		{
 			this.components = new Container();
-			this.m = new MenuStrip();
+			this.tlMenu = new MenuStrip();
 			this.mnClear = new ToolStripMenuItem();
 			this.mnClose = new ToolStripMenuItem();
-			this.tx = new TextBox();
+			this.txOutput = new TextBox();
 			this.tmScroll = new Timer(this.components);
-			this.m.SuspendLayout();
-			base.SuspendLayout();
-			this.m.Items.AddRange(new ToolStripItem[]
+			this.tlMenu.SuspendLayout();
+			this.SuspendLayout();
+			this.tlMenu.Items.AddRange(new ToolStripItem[]
 			{
 				this.mnClear,
 				this.mnClose
 			});
-			this.m.Location = new Point(0, 0);
-			this.m.Name = "m";
-			this.m.Size = new Size(292, 25);
-			this.m.TabIndex = 0;
-			this.m.Text = "menuStrip1";
+			this.tlMenu.Location = new Point(0, 0);
+			this.tlMenu.Name = "tlMenu";
+			this.tlMenu.Size = new Size(292, 25);
+			this.tlMenu.TabIndex = 0;
+			this.tlMenu.Text = "menuStrip1";
 			this.mnClear.Name = "mnClear";
 			this.mnClear.Size = new Size(70, 21);
 			this.mnClear.Text = "クリア(&C)";
@@ -76,27 +61,27 @@ namespace TelviMex.Cow
 			this.mnClose.Size = new Size(70, 21);
 			this.mnClose.Text = "閉じる(&X)";
 			this.mnClose.Click += new EventHandler(this.mnClose_Click);
-			this.tx.Dock = DockStyle.Fill;
-			this.tx.Location = new Point(0, 25);
-			this.tx.Multiline = true;
-			this.tx.Name = "tx";
-			this.tx.ScrollBars = ScrollBars.Both;
-			this.tx.Size = new Size(292, 244);
-			this.tx.TabIndex = 1;
+			this.txOutput.Dock = DockStyle.Fill;
+			this.txOutput.Location = new Point(0, 25);
+			this.txOutput.Multiline = true;
+			this.txOutput.Name = "txOutput";
+			this.txOutput.ScrollBars = ScrollBars.Both;
+			this.txOutput.Size = new Size(292, 244);
+			this.txOutput.TabIndex = 1;
 			this.tmScroll.Tick += new EventHandler(this.tmScroll_Tick);
-			base.AutoScaleDimensions = new SizeF(6f, 12f);
-			base.AutoScaleMode = AutoScaleMode.Font;
-			base.ClientSize = new Size(292, 269);
-			base.Controls.Add(this.tx);
-			base.Controls.Add(this.m);
-			base.MainMenuStrip = this.m;
-			base.Name = "FilterOutput";
-			base.StartPosition = FormStartPosition.CenterParent;
+			this.AutoScaleDimensions = new SizeF(6f, 12f);
+			this.AutoScaleMode = AutoScaleMode.Font;
+			this.ClientSize = new Size(292, 269);
+			this.Controls.Add(this.txOutput);
+			this.Controls.Add(this.tlMenu);
+			this.MainMenuStrip = this.tlMenu;
+			this.Name = "FilterOutput";
+			this.StartPosition = FormStartPosition.CenterParent;
 			this.Text = "フィルタ出力";
-			this.m.ResumeLayout(false);
-			this.m.PerformLayout();
-			base.ResumeLayout(false);
-			base.PerformLayout();
+			this.tlMenu.ResumeLayout(false);
+			this.tlMenu.PerformLayout();
+			this.ResumeLayout(false);
+			this.PerformLayout();
 		}
 
 		public FilterOutput()
@@ -110,13 +95,13 @@ namespace TelviMex.Cow
 		private void mnClear_Click(object sender, EventArgs e)
 		{
 			// Mono's TextBox throws while replacing a selected text, so the selection goes first.
-			this.tx.SelectionLength = 0;
-			this.tx.Text = "";
+			this.txOutput.SelectionLength = 0;
+			this.txOutput.Text = "";
 			// The buffer is dropped too, so pending output cannot reappear on the next tick.
 			this.buf = new StringBuilder();
-			if (this.ac != null)
+			if (this.Clear != null)
 			{
-				this.ac(this, new EventArgs());
+				this.Clear(this, new EventArgs());
 			}
 		}
 
@@ -132,7 +117,7 @@ namespace TelviMex.Cow
 		/// </summary>
 		public void SetText(string s)
 		{
-			this.tx.Text = s;
+			this.txOutput.Text = s;
 		}
 
 		/// <summary>
@@ -152,10 +137,10 @@ namespace TelviMex.Cow
 		{
 			if (this.buf.Length > 0)
 			{
-				this.tx.Text += this.buf.ToString();
+				this.txOutput.Text += this.buf.ToString();
 				this.buf = new StringBuilder();
-				this.tx.SelectionStart = this.tx.Text.Length;
-				this.tx.ScrollToCaret();
+				this.txOutput.SelectionStart = this.txOutput.Text.Length;
+				this.txOutput.ScrollToCaret();
 			}
 		}
 	}

@@ -83,7 +83,7 @@ namespace TelviMex.Tests
                     Gui.Call(form, "mnViewRefresh_Click", null, EventArgs.Empty);
                     Gui.Pump(700);
                     // Once from what was printed before the window opened, once from the refresh.
-                    string text = Gui.Get<TextBox>(output, "tx").Text;
+                    string text = Gui.Get<TextBox>(output, "txOutput").Text;
                     Assert.Equal(2, text.Split(new[] { "<only.txt>" }, StringSplitOptions.None).Length - 1);
                     output.Close();
                 }
