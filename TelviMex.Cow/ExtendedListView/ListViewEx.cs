@@ -3,7 +3,6 @@ using System.Drawing;
 using System.Collections.Generic;
 using System.Collections;
 using System.Windows.Forms;
-using Microsoft.VisualBasic.CompilerServices;
 namespace TelviMex.Cow.ExtendedListView
 {
     #region Class definition
@@ -67,11 +66,11 @@ namespace TelviMex.Cow.ExtendedListView
             // so the text is not drawn under the edit box.
             this.BeforeLabelEdit += new LabelEditEventHandler((object obj, LabelEditEventArgs e) =>
             {
- this.editingItem = this.Items[e.Item];
+                this.editingItem = this.Items[e.Item];
             });
             this.AfterLabelEdit += new LabelEditEventHandler((object obj, LabelEditEventArgs e) =>
             {
- this.editingItem = null;
+                this.editingItem = null;
             });
             // 拖动滚动处理
             this.isDragging = false;
@@ -158,12 +157,12 @@ namespace TelviMex.Cow.ExtendedListView
             base.OnMouseClick(e);
             // A click that only changed the selection does not open the editor; only a second
             // click on an already selected item edits.
-            if (!(this.isSelectionChanged))
+            if (!this.isSelectionChanged)
             {
                 ListViewHitTestInfo info = this.HitTest(e.X, e.Y);
                 ListViewItem.ListViewSubItem subItem = info.SubItem;
                 int subIndex;
-                if (!ReferenceEquals(subItem, null))
+                if (subItem != null)
                 {
                     subIndex = info.Item.SubItems.IndexOf(subItem);
                     // Sub-item 0 is the main label and is never edited here; only columns marked
@@ -171,9 +170,9 @@ namespace TelviMex.Cow.ExtendedListView
                     if (1 <= subIndex && subIndex < this.Columns.Count && this.ColumnsEx[subIndex].Editable)
                     {
                         SubLabelEditEventArgs ea = new SubLabelEditEventArgs(info.Item.Index, subIndex, subItem.Text);
-                        if (!(this.BeforeSubLabelEdit == null))
+                        if (this.BeforeSubLabelEdit != null)
                             this.BeforeSubLabelEdit(this, ea);
-                        if (ea.CancelEdit == false)
+                        if (!ea.CancelEdit)
                         {
                             // Mono has begun its own label edit on this click; taking the focus
                             // back ends it before the sub-item box opens.
@@ -200,7 +199,7 @@ namespace TelviMex.Cow.ExtendedListView
             // instead; a handler that sets CancelEdit gets the old text back.
             SubLabelEditEventArgs ea = new SubLabelEditEventArgs(this.labelEdit.Item.Index, this.labelEdit.SubIndex, this.labelEdit.Text);
             this.labelEdit.Item.SubItems[this.labelEdit.SubIndex].Text = this.labelEdit.Text;
-            if (!(this.AfterSubLabelEdit == null))
+            if (this.AfterSubLabelEdit != null)
                 this.AfterSubLabelEdit(this, ea);
             if (ea.CancelEdit)
                 this.labelEdit.Item.SubItems[this.labelEdit.SubIndex].Text = this.labelEdit.OldText;
@@ -355,7 +354,7 @@ namespace TelviMex.Cow.ExtendedListView
                     {
                         item = this.GetItemAt(pointInBox.X, pointInBox.Y);
                     }
-                    if ((object)item != null)
+                    if (item != null)
                     {
                         int idxItem = item.Index;
                         idxItem -= lineUp * step;
@@ -378,7 +377,7 @@ namespace TelviMex.Cow.ExtendedListView
                     {
                         item = this.GetItemAt(pointInBox.X, pointInBox.Y);
                     }
-                    if ((object)item != null)
+                    if (item != null)
                     {
                         int idxItem = item.Index;
                         idxItem += lineDown * step;

@@ -32,12 +32,12 @@ namespace TelviMex.Cow.ExtendedListView
                     int yType = y.Tag is ITypeSortable ? (y.Tag as ITypeSortable).TypeIndex : -1;
                     // Items are grouped by type first, then compared by the given comparer; the
                     // order flips both the type order and the order within a type.
-                    return xType != yType ? (xType - yType) * sign : comparer.Invoke(x, y) * sign;
+                    return xType != yType ? (xType - yType) * sign : comparer(x, y) * sign;
                 };
             else
                 this.comparer = delegate(ListViewItem x, ListViewItem y)
                 {
-                    return comparer.Invoke(x, y) * sign;
+                    return comparer(x, y) * sign;
                 };
         }
 
@@ -62,7 +62,7 @@ namespace TelviMex.Cow.ExtendedListView
         {
             ListViewItem a = x as ListViewItem;
             ListViewItem b = y as ListViewItem;
-            return comparer.Invoke(a, b);
+            return comparer(a, b);
         }
 
         #endregion
