@@ -232,10 +232,9 @@ namespace TelviMex.Cow
             {
                 DateTime xd = (x.Tag as ListViewItemTag).item.UpdateDate;
                 DateTime yd = (y.Tag as ListViewItemTag).item.UpdateDate;
-                long ret;
                 // Tick differences can exceed the int range, so they are reduced to a sign the
                 // same way as the size comparer.
-                ret = xd.Ticks - yd.Ticks;
+                long ret = xd.Ticks - yd.Ticks;
                 return (ret > 0) ? 1 : ((ret == 0) ? 0 : -1);
             };
 
@@ -453,13 +452,11 @@ namespace TelviMex.Cow
             this.lvMain.DoSortByType = setting.ListSortWithType;
 
             // File ListView column width
-            int i;
-            int width;
-            for (i = 0; i < this.lvMain.Columns.Count; i++)
+            for (int i = 0; i < this.lvMain.Columns.Count; i++)
             {
                 // The key is "ListColSize" plus the column name, e.g. "ListColSizeSize". A value
                 // of 0 or less keeps the width set in AddColumn.
-                width = (int)setting["ListColSize" + this.lvMain.Columns[i].Name];
+                int width = (int)setting["ListColSize" + this.lvMain.Columns[i].Name];
                 if (width > 0)
                     this.lvMain.Columns[i].Width = width;
             }
@@ -586,8 +583,7 @@ namespace TelviMex.Cow
                 setting.ListView = viewMediator.State;
 
                 // File ListView column width
-                int i;
-                for (i = 0; i < lvMain.Columns.Count; i++)
+                for (int i = 0; i < lvMain.Columns.Count; i++)
                 {
                     setting["ListColSize" + lvMain.Columns[i].Name] = lvMain.Columns[i].Width;
                 }
@@ -666,7 +662,7 @@ namespace TelviMex.Cow
             
             // The tag list is rebuilt only when the directory changed. A location-only change
             // keeps the existing tag entries.
-            updateListView((flags & UpdateFlags.DirectoryChanged) == 0 ? false : true);
+            updateListView((flags & UpdateFlags.DirectoryChanged) != 0);
 
             isNavigating = false;
 
@@ -727,7 +723,6 @@ namespace TelviMex.Cow
                 }
 
                 // 表示を行うべきアイテムなら追加表示する
-                lvi = null;
                 // Tag items are always added first so lvMain_addItem can copy them into lvTag.
                 // When ListShowTag is off they are then removed from lvMain only.
                 lvi = this.lvMain_addItem(item, updateTagList);
@@ -871,7 +866,7 @@ namespace TelviMex.Cow
         {
             ListView lv = (ListView)sender;
             // ホントにアクティベートしたのはこれ
-            ListViewItem lvi_act = ((ListView)sender).SelectedItems[0];
+            ListViewItem lvi_act = lv.SelectedItems[0];
 
             // アクティブアイテム以外の選択アイテムは解除する
             foreach (ListViewItem item in lv.SelectedItems)
@@ -946,7 +941,7 @@ namespace TelviMex.Cow
                 history.Go(core.LocationTitle, core.Location);
 
                 // listviewの表示を更新
-                this.updateListView((UpdateFlags.DirectoryChanged & result) == 0 ? false : true);
+                this.updateListView((UpdateFlags.DirectoryChanged & result) != 0);
             }
             isNavigating = false;
         }
@@ -1057,7 +1052,7 @@ namespace TelviMex.Cow
                 // 履歴に追加
                 this.history.Go(core.LocationTitle, core.Location);
 
-            updateListView((flags & UpdateFlags.DirectoryChanged) == 0 ? false : true);
+            updateListView((flags & UpdateFlags.DirectoryChanged) != 0);
             isNavigating = false;
         }
 
@@ -1315,7 +1310,7 @@ namespace TelviMex.Cow
                 return;
 
             // if right button or not
-            isRightButtonDrag = (e.KeyState & 2) != 0 ? true : false;
+            isRightButtonDrag = (e.KeyState & 2) != 0;
 
             // tagitemdrag or not
             if (e.Data.GetDataPresent(DND_TELVIMEX_ITEMS))
@@ -1727,7 +1722,7 @@ namespace TelviMex.Cow
                 if (this.filter != null)
                 {
                     JsFilter jsf;
-                    if ((jsf = (this.filter as JsFilter)) != null)
+                    if ((jsf = this.filter as JsFilter) != null)
                     {
                         WindowObject wo;
                         if (jsf.Window != null)
@@ -1832,7 +1827,7 @@ namespace TelviMex.Cow
                 _output += s;
                 if (this.Append != null)
                 {
-                    this.Append.Invoke(this, new StringAppendEventArgs(s));
+                    this.Append(this, new StringAppendEventArgs(s));
                 }
             }
 

@@ -54,7 +54,7 @@ namespace TelviMex.Cow.Filter
             eo.setEntry(entry);
             object r = eval.Eval(statement);
             // Only a true Boolean result is accepted; any other value, null included, throws.
-            if (r != null && r.GetType() == true.GetType())
+            if (r is bool)
                 return (bool)r;
             throw new InvalidOperationException("フィルタはtrueまたはfalseを返します。");
         }
