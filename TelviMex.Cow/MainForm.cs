@@ -402,7 +402,7 @@ namespace TelviMex.Cow
             this.Height = Math.Max(setting.MainWndHeight, this.MinimumSize.Height);
             // FormWindowState runs from Normal (0) to Maximized (2). Anything else keeps the
             // designer state.
-            if (setting.MainWndState >= 0 && setting.MainWndState <= (int)FormWindowState.Maximized)
+            if (setting.MainWndState >= (int)FormWindowState.Normal && setting.MainWndState <= (int)FormWindowState.Maximized)
             {
                 this.WindowState = (FormWindowState)setting.MainWndState;
             }
@@ -445,7 +445,7 @@ namespace TelviMex.Cow
             this.tlMenu.Location = new Point(setting.MenuBarPosLeft, setting.MenuBarPosTop);
 
             // File ListView view: tile mode or file detail mode
-            this.viewMediator.State = (setting.ListView >= 0 && setting.ListView <= (int)View.Tile) ?
+            this.viewMediator.State = (setting.ListView >= (int)View.LargeIcon && setting.ListView <= (int)View.Tile) ?
                 setting.ListView : (int)View.LargeIcon;
 
             // Sort with type or not
@@ -495,7 +495,7 @@ namespace TelviMex.Cow
             int mode = setting.TagDispStyle;
             // Valid modes are 0 (Disable) through 3 (HideTag). Anything else falls back to
             // ShowItem.
-            if (0 <= mode && mode <= TagDispMode.HideTag)
+            if (TagDispMode.Disable <= mode && mode <= TagDispMode.HideTag)
             {
                 this.tagDispMediator.State = mode;
             }
@@ -698,7 +698,7 @@ namespace TelviMex.Cow
             }
 
             ListViewItem lvi;
-            bool showT = setting.ListShowTag;
+            bool showTags = setting.ListShowTag;
             foreach (Item item in items)
             {
                 // 削除済みアイテムは表示しない
@@ -728,7 +728,7 @@ namespace TelviMex.Cow
                 lvi = this.lvMain_addItem(item, updateTagList);
 
                 // show with item tagはtaglist生成のあとに考慮
-                if (lvi != null && item.Type == "tag" && !showT)
+                if (lvi != null && item.Type == "tag" && !showTags)
                     this.lvMain.Items.Remove(lvi);
             }
 
@@ -866,19 +866,19 @@ namespace TelviMex.Cow
         {
             ListView lv = (ListView)sender;
             // ホントにアクティベートしたのはこれ
-            ListViewItem lvi_act = lv.SelectedItems[0];
+            ListViewItem activeLvi = lv.SelectedItems[0];
 
             // アクティブアイテム以外の選択アイテムは解除する
             foreach (ListViewItem item in lv.SelectedItems)
             {
-                if (object.ReferenceEquals(item, lvi_act))
+                if (object.ReferenceEquals(item, activeLvi))
                     continue;
                 item.Selected = false;
             }
             
 
             // アクティブアイテムをダブルクリック対処
-            ListViewItemTag itemt = lvi_act.Tag as ListViewItemTag;
+            ListViewItemTag activeTag = activeLvi.Tag as ListViewItemTag;
 
             UpdateFlags result = UpdateFlags.None;
             // The folder tree follows without navigating again.
@@ -887,13 +887,13 @@ namespace TelviMex.Cow
             // NOTIFY事項に従って、処理（実行）を再開
             try
             {
-                result = core.executeItem(itemt.item.Index);
+                result = core.executeItem(activeTag.item.Index);
             }
             catch (System.ComponentModel.Win32Exception)
             {
                 // A Win32Exception from execution is taken as "no program to open this". Files and
                 // file links then let the user pick a program; other types show nothing.
-                switch (itemt.item.Type)
+                switch (activeTag.item.Type)
                 {
                     case "file":
                     case "filelink":
@@ -907,7 +907,7 @@ namespace TelviMex.Cow
                             {
                                 // The path is quoted so names with spaces reach the chosen program
                                 // as one argument.
-                                System.Diagnostics.Process.Start(openFile.FileName, "\"" + itemt.item.FullName + "\"");
+                                System.Diagnostics.Process.Start(openFile.FileName, "\"" + activeTag.item.FullName + "\"");
                             }
                             catch (Exception ex)
                             {
@@ -1374,24 +1374,24 @@ namespace TelviMex.Cow
                 }
                 else
                 {
-                    DropOperation ope;
+                    DropOperation operation;
                     if ((e.KeyState & 8) != 0)
                     {
                         // ctrl: Copy
-                        ope = DropOperation.Copy;
+                        operation = DropOperation.Copy;
                     }
                     else if ((e.KeyState & 4) != 0)
                     {
                         // shift: Move
-                        ope = DropOperation.Move;
+                        operation = DropOperation.Move;
                     }
                     else
                     {
                         // other: Link
-                        ope = DropOperation.Link;
+                        operation = DropOperation.Link;
                     }
 
-                    dropFiles(paths, ope);
+                    dropFiles(paths, operation);
                 }
             }
             else if (e.Data.GetDataPresent("UniformResourceLocator"))
@@ -1419,11 +1419,11 @@ namespace TelviMex.Cow
                     int count = 0;
                     while (ms.ReadByte() > 0)
                         count++;
-                    byte[] bBuf = new byte[count];
+                    byte[] nameBytes = new byte[count];
                     ms.Seek(76, SeekOrigin.Begin);
-                    ms.Read(bBuf, 0, count);
+                    ms.Read(nameBytes, 0, count);
                     ms.Close();
-                    alt = Encoding.GetEncoding("Shift_JIS").GetString(bBuf);
+                    alt = Encoding.GetEncoding("Shift_JIS").GetString(nameBytes);
                     // A trailing ".url" (4 characters) is dropped, so "page.url" becomes "page".
                     if (alt.ToLower().EndsWith(".url"))
                         alt = alt.Substring(0, alt.Length - 4);
@@ -1446,7 +1446,7 @@ namespace TelviMex.Cow
         /// Applies the operation to each dropped path in turn, targeting a same-named entry in
         /// core.Path. Paths that are neither a file nor a folder are skipped.
         /// </summary>
-        private void dropFiles(string[] paths, DropOperation ope)
+        private void dropFiles(string[] paths, DropOperation operation)
         {
             foreach (string src in paths)
             {
@@ -1470,7 +1470,7 @@ namespace TelviMex.Cow
                     dstExists = Directory.Exists(dst);
 
                 // Links keep the source where it is and are named after its last path part.
-                if (ope == DropOperation.Link)
+                if (operation == DropOperation.Link)
                 {
                     // リンクの作成
                     if (isFile)
@@ -1478,7 +1478,7 @@ namespace TelviMex.Cow
                     else
                         core.makeLink("dirlink", src, Path.GetFileName(src));
                 }
-                else if (ope == DropOperation.Copy)
+                else if (operation == DropOperation.Copy)
                 {
                     // ファイル/フォルダのコピー
                     try
@@ -1503,7 +1503,7 @@ namespace TelviMex.Cow
                         MessageBoxEx.Alert(e.Message);
                     }
                 }
-                else if (ope == DropOperation.Move)
+                else if (operation == DropOperation.Move)
                 {
                     // ファイル/フォルダの移動
                     try
@@ -1551,28 +1551,28 @@ namespace TelviMex.Cow
             ListViewItem lvi = lv.GetItemAt(point.X, point.Y);
             if (lvi == null)
                 return;
-            ListViewItemTag lvio = lvi.Tag as ListViewItemTag;
-            if (lvio.type != "tag")
+            ListViewItemTag targetTag = lvi.Tag as ListViewItemTag;
+            if (targetTag.type != "tag")
                 return;
 
-            ListViewItemTag[] lvitems = e.Data.GetData(DND_TELVIMEX_ITEMS) as ListViewItemTag[];
-            Item itemV;
+            ListViewItemTag[] draggedTags = e.Data.GetData(DND_TELVIMEX_ITEMS) as ListViewItemTag[];
+            Item draggedItem;
             string tag;
-            foreach (ListViewItemTag lvioV in lvitems)
+            foreach (ListViewItemTag draggedTag in draggedTags)
             {
-                itemV = lvioV.item;
-                tag = itemV.RealTag;
+                draggedItem = draggedTag.item;
+                tag = draggedItem.RealTag;
                 // Tags are joined with ", ". An item tagged "a" dropped on tag "b" becomes "a, b".
                 // An untagged item gets just "b".
                 if (tag != "")
                 {
-                    tag = tag + ", " + lvio.item.Name;
+                    tag = tag + ", " + targetTag.item.Name;
                 }
                 else
                 {
-                    tag = lvio.item.Name;
+                    tag = targetTag.item.Name;
                 }
-                this.core.changeTag(itemV, tag);
+                this.core.changeTag(draggedItem, tag);
             }
         }
 
@@ -1986,10 +1986,10 @@ namespace TelviMex.Cow
                     bool found = false;
                     // The duplicate check trims the new name and ignores case, so "Work " matches
                     // an existing "work".
-                    string LabelToCheck = e.Label.Trim().ToLower();
+                    string labelToCheck = e.Label.Trim().ToLower();
                     foreach (Item item in tags)
                     {
-                        if (!item.IsRemoved && item.Name.ToLower() == LabelToCheck)
+                        if (!item.IsRemoved && item.Name.ToLower() == labelToCheck)
                         {
                             found = true;
                             break;
