@@ -57,13 +57,13 @@ namespace TelviMex.Cow.ZenleBex
 		
 		public AutoTaggingSetting(){
 			// Half- and full-width brackets share one set of closers, so a pair may mix widths.
-			char[] s1 = new char[]{')', '）'};
-			addBracketsDef('(', s1);
-			addBracketsDef('（', s1);
+			char[] roundEnds = new char[]{')', '）'};
+			addBracketsDef('(', roundEnds);
+			addBracketsDef('（', roundEnds);
 			
-			char[] s2 = new char[]{']', '］'};
-			addBracketsDef('[', s2);
-			addBracketsDef('［', s2);
+			char[] squareEnds = new char[]{']', '］'};
+			addBracketsDef('[', squareEnds);
+			addBracketsDef('［', squareEnds);
 			
 			addBracketsDef('【', new char[]{'】'});
 			addBracketsDef('「', new char[]{'」'});

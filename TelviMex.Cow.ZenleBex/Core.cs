@@ -113,19 +113,19 @@ namespace TelviMex.Cow.ZenleBex
 			// arrive after navigate has turned raising off; such late events are dropped.
 			if (!fsWatcher.EnableRaisingEvents) return;
 			String path = e.FullPath;
-			Item ni;
+			Item newItem;
 			if (Directory.Exists(path)) {
 				// The index is the current count, keeping Index equal to the item's position in
 				// all.
-				ni = new DirItem(all.Count, e.Name, path);
+				newItem = new DirItem(all.Count, e.Name, path);
 			}else if (File.Exists(path)) {
-				ni = new FileItem(all.Count, e.Name, path);
+				newItem = new FileItem(all.Count, e.Name, path);
 			}else{
 				return;
 			}
-			all.Add(ni);
-			category[ni.Type].Add(ni);
-			addedItem.Enqueue(ni);
+			all.Add(newItem);
+			category[newItem.Type].Add(newItem);
+			addedItem.Enqueue(newItem);
 			// Throws if no listener is attached to ItemAdded.
 			ItemAdded(this, new EventArgs());
 		}
@@ -271,7 +271,7 @@ namespace TelviMex.Cow.ZenleBex
 		public UpdateFlags navigate(String loc, bool forceReload){
 			String newPath = null;
 			String newTag = null;
-			UpdateFlags dirChanged = UpdateFlags.None;
+			UpdateFlags flags = UpdateFlags.None;
 			
 			loc = loc.Trim();
 			if (loc == String.Empty){
@@ -303,13 +303,13 @@ namespace TelviMex.Cow.ZenleBex
 					{
 						return UpdateFlags.None;
 					}
-					dirChanged |= UpdateFlags.DirectoryChanged | UpdateFlags.LocationChanged;
+					flags |= UpdateFlags.DirectoryChanged | UpdateFlags.LocationChanged;
 				}
 				if (fields.Length == 1)
 				{
 					if (curTag != null)
 					{
-						dirChanged |= UpdateFlags.LocationChanged;
+						flags |= UpdateFlags.LocationChanged;
 					}
 				}
 				else
@@ -317,15 +317,15 @@ namespace TelviMex.Cow.ZenleBex
 					newTag = fields[1];
 					if (newTag != curTag)
 					{
-						dirChanged |= UpdateFlags.LocationChanged;
+						flags |= UpdateFlags.LocationChanged;
 					}
 				}
 			} while (false);
 			
 			// Nothing changed and no reload was asked, so the state stays as it is.
-			if (dirChanged == 0 && !forceReload)
+			if (flags == UpdateFlags.None && !forceReload)
 			{
-				return dirChanged;
+				return flags;
 			}
 						
 			// ディレクトリだけ取得
@@ -340,18 +340,18 @@ namespace TelviMex.Cow.ZenleBex
 				curTagRe = new Regex(
 					"( |^)" + Regex.Escape(newTag) + "(,|$)");
 			}
-			StringBuilder locS = new StringBuilder();
-			locS.Append(path);
+			StringBuilder newLocation = new StringBuilder();
+			newLocation.Append(path);
 			if (newTag != null){
-				locS.Append('|');
-				locS.Append(newTag);
+				newLocation.Append('|');
+				newLocation.Append(newTag);
 			}
-			location = locS.ToString();
+			location = newLocation.ToString();
 			// Only the tag changed: the item list stays and filtering goes through the new
 			// curTagRe.
-			if (dirChanged == UpdateFlags.LocationChanged && !forceReload)
+			if (flags == UpdateFlags.LocationChanged && !forceReload)
 			{
-				return dirChanged;
+				return flags;
 			}
 			
 			// 以下はディレクトリが変わった時の処理
@@ -472,32 +472,32 @@ namespace TelviMex.Cow.ZenleBex
 			removedItem.Clear();
 			fsWatcher.EnableRaisingEvents = true;
 			
-			return dirChanged;
+			return flags;
 		}
 		
 		// 渡されたインデックスに指示を出す。
 		// ディレクトリ・タグリンクが指示された場合の戻り値は、
-		// UPDATE_LOCATION_CHANGEDを渡し、それ以外のケースでは
-		// UPDATE_NONE。
+		// UpdateFlags.LocationChangedを渡し、それ以外のケースでは
+		// UpdateFlags.None。
 		public UpdateFlags executeItem(int index){
 			if (index < 0 || index >= all.Count) {
 				return UpdateFlags.None;
 				//backendは再描画させない
 			}
 			Item item = all[index];
-			UpdateFlags dirChanged = UpdateFlags.None;
+			UpdateFlags flags = UpdateFlags.None;
 			String execName = null;
 			// A folder or tag item reloads this Core in place, so all is replaced before the call
 			// returns.
 			switch (item.Type) {
 				case ItemType.Dir:
 				case ItemType.DirLink:
-					dirChanged = UpdateFlags.DirectoryChanged 
+					flags = UpdateFlags.DirectoryChanged 
 						| UpdateFlags.LocationChanged;
 					navigate(item.FullName);
 					break;
 				case ItemType.Tag:
-					dirChanged = UpdateFlags.LocationChanged;
+					flags = UpdateFlags.LocationChanged;
 					navigate(path + '|' + item.Name);
 					break;
 				case ItemType.File:
@@ -513,7 +513,7 @@ namespace TelviMex.Cow.ZenleBex
 				System.Diagnostics.Process.Start(item.FullName);
 			}
 			
-			return dirChanged;
+			return flags;
 		}
 		
 		// 親フォルダに戻る

@@ -74,11 +74,11 @@ namespace TelviMex.Cow.ZenleBex
 			// Binary units with one optional decimal, e.g. 1536 gives "1.5 KB" and 1048576 gives
 			// "1 MB"; below 1024 the raw count is shown.
 			String sizeS = null;
-			if (length >= (long)0x40000000) {
+			if (length >= 0x40000000) {
 				sizeS = string.Format("{0:#.#} GB", length / 1024.0 / 1024 / 1024);
-			} else if (length >= (long)0x100000){
+			} else if (length >= 0x100000){
 				sizeS = string.Format("{0:#.#} MB", length / 1024.0 / 1024);
-			} else if (length >= (long)0x400) {
+			} else if (length >= 0x400) {
 				sizeS = string.Format("{0:#.#} KB", length / 1024.0);
 			} else {
 				sizeS = String.Format("{0} バイト", length);
@@ -103,31 +103,31 @@ namespace TelviMex.Cow.ZenleBex
 				// The last dot is searched in the file name alone, so a dotted folder name does not
 				// give an extensionless file an extension.
 				String fileName = Path.GetFileName(fullname);
-				int posi = fileName.LastIndexOf(".");
-				if (posi == -1) {
+				int dotIndex = fileName.LastIndexOf(".");
+				if (dotIndex == -1) {
 					fileType = "ファイル";
 				} else {
 					// key keeps the leading dot, e.g. ".txt", which is how extension keys appear
 					// under HKEY_CLASSES_ROOT.
-					String key = fileName.Substring(posi);
+					String key = fileName.Substring(dotIndex);
 					
 					// Check FileType
-					RegistryKey regKey2 = 
+					RegistryKey extensionKey = 
 						Registry.ClassesRoot.OpenSubKey(key);
-					if (regKey2 != null){
+					if (extensionKey != null){
 						// The default value of the extension key names the class key, whose own
 						// default value is the readable description.
-						String value = (String) regKey2.GetValue("");
+						String value = (String) extensionKey.GetValue("");
 						if (value != null) {
-							RegistryKey regKey2b =
+							RegistryKey classKey =
 								Registry.ClassesRoot.OpenSubKey(value);
-							if (regKey2b != null){
+							if (classKey != null){
 								// これがファイルの説明になる
-								fileType = (String) regKey2b.GetValue("");
-								regKey2b.Close();
+								fileType = (String) classKey.GetValue("");
+								classKey.Close();
 							}
 						}
-						regKey2.Close();
+						extensionKey.Close();
 					}
 
 					// Fallback
