@@ -45,10 +45,9 @@ namespace TelviMex.Meta
 		/// lacks the interface fails the cast.
 		/// </summary>
 		private static object createInstance (String assembly, String className) {
-			Assembly o = Assembly.LoadFrom (assembly);
-			Type type = o.GetType (className, true);
-			object instance = type.InvokeMember(null, BindingFlags.CreateInstance, null, null, null);
-			return instance;
+			Assembly loaded = Assembly.LoadFrom (assembly);
+			Type type = loaded.GetType (className, true);
+			return type.InvokeMember(null, BindingFlags.CreateInstance, null, null, null);
 		}
 		
 		private MetaFactory ()

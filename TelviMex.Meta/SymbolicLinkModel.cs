@@ -36,8 +36,8 @@ namespace TelviMex.Meta
 			Dictionary<String, String>.KeyCollection keys = linkSpace [nameSpace].Keys;
 			String[] ar = new String[keys.Count];
 			int i = 0;
-			foreach (String tag in keys) {
-				ar [i++] = tag;
+			foreach (String name in keys) {
+				ar [i++] = name;
 			}
 			return ar;
 		}

@@ -73,8 +73,8 @@ namespace TelviMex.Meta
 			Dictionary<String, List<String>>.KeyCollection keys = taggingSpace [nameSpace].Keys;
 			String[] ar = new String[keys.Count];
 			int i = 0;
-			foreach (String tag in keys) {
-				ar [i++] = tag;
+			foreach (String item in keys) {
+				ar [i++] = item;
 			}
 			return ar;
 		}

@@ -98,32 +98,32 @@ namespace TelviMex.Meta.Simple {
 					if (line [0] == '*')
 						break;
 
-					String[] tmp = line.Split ('\t');
-					if (tmp.Length < 1 || tmp [0] == "")
+					String[] fields = line.Split ('\t');
+					if (fields.Length < 1 || fields [0] == "")
 						continue;
 
 					String name;
 					// With no name column, the name is the last path segment, or the whole entry
 					// when that is empty; URLs keep the whole entry.
-					if (tmp.Length == 1) {
+					if (fields.Length == 1) {
 						if (section == SECTION_URL_LINK)
-							name = tmp [0];
+							name = fields [0];
 						else
-							name = Path.GetFileName (tmp [0]);
+							name = Path.GetFileName (fields [0]);
 						if (name == "")
-							name = tmp [0];
+							name = fields [0];
 					} else {
-						name = tmp [1];
+						name = fields [1];
 					}
 
 					// Directory and file links are kept only if their target still exists at load
 					// time.
-					if (section == SECTION_DIR_LINK && Directory.Exists (tmp [0])) {
-						linkModel.AddLink ("dirlink", name, tmp [0]);
-					} else if (section == SECTION_FILE_LINK && File.Exists (tmp [0])) {
-						linkModel.AddLink ("filelink", name, tmp [0]);
+					if (section == SECTION_DIR_LINK && Directory.Exists (fields [0])) {
+						linkModel.AddLink ("dirlink", name, fields [0]);
+					} else if (section == SECTION_FILE_LINK && File.Exists (fields [0])) {
+						linkModel.AddLink ("filelink", name, fields [0]);
 					} else if (section == SECTION_URL_LINK) {
-						linkModel.AddLink ("urllink", name, tmp [0]);
+						linkModel.AddLink ("urllink", name, fields [0]);
 					}
 				}
 			}
@@ -146,8 +146,8 @@ namespace TelviMex.Meta.Simple {
 					if (line [0] == '*')
 						break;
 
-					String[] tmp = line.Split ('\t');
-					if (tmp.Length < 2 || tmp [0] == "" || tmp [1] == "")
+					String[] fields = line.Split ('\t');
+					if (fields.Length < 2 || fields [0] == "" || fields [1] == "")
 						continue;
 
 					String nameSpace = null;
@@ -156,21 +156,21 @@ namespace TelviMex.Meta.Simple {
 					else if (section == SECTION_FILE_TAG) {
 						// The namespace is guessed from the file system: a file or folder beside
 						// the data file first, then an absolute file or folder, else a URL link.
-						if (File.Exists (this.directory + Path.DirectorySeparatorChar + tmp [0]))
+						if (File.Exists (this.directory + Path.DirectorySeparatorChar + fields [0]))
 							nameSpace = "file";
-						else if (Directory.Exists (this.directory + Path.DirectorySeparatorChar + tmp [0]))
+						else if (Directory.Exists (this.directory + Path.DirectorySeparatorChar + fields [0]))
 							nameSpace = "dir";
-						else if (File.Exists (tmp [0])) {
+						else if (File.Exists (fields [0])) {
 							nameSpace = "filelink";
-						} else if (Directory.Exists (tmp [0])) {
+						} else if (Directory.Exists (fields [0])) {
 							nameSpace = "dirlink";
 						} else {
 							nameSpace = "urllink";
 						}
 					}
 
-					foreach (String data in tmp[1].Split(',')){
-						taggingModel.AddTagging (nameSpace, tmp [0].Trim (), data.Trim ());
+					foreach (String data in fields[1].Split(',')){
+						taggingModel.AddTagging (nameSpace, fields [0].Trim (), data.Trim ());
 					}
 				}
 			}

@@ -36,21 +36,21 @@ namespace TelviMex.Meta.Simple {
 		/// Writes tag-to-tag rows under *TagTag, then item rows under *FileTag, as tab-separated
 		/// key and comma-joined tags; it does nothing when no stream is open.
 		/// </summary>
-		private void writeTaggingInfo (TaggingInfo taggingModel) {
+		private void writeTaggingInfo (TaggingInfo taggingInfo) {
 			if (sw == null) return;
 
 			sw.WriteLine ("*TagTag");
-			foreach ( String tag in taggingModel.GetKeys ("tag") ) {
-				String[] item = taggingModel.GetTagging ( "tag", tag );
-				if (item.Length > 0) {
-					sw.WriteLine (tag + "\t" + String.Join(", ", item));
+			foreach ( String tag in taggingInfo.GetKeys ("tag") ) {
+				String[] tags = taggingInfo.GetTagging ( "tag", tag );
+				if (tags.Length > 0) {
+					sw.WriteLine (tag + "\t" + String.Join(", ", tags));
 				}
 			}
 			sw.WriteLine ("*FileTag");
-			foreach ( String key in taggingModel.GetKeys ("") ) {
-				String[] item = taggingModel.GetTagging ( "", key );
-				if (item.Length > 0) {
-					sw.WriteLine (key + "\t" + String.Join (", ", item));
+			foreach ( String key in taggingInfo.GetKeys ("") ) {
+				String[] tags = taggingInfo.GetTagging ( "", key );
+				if (tags.Length > 0) {
+					sw.WriteLine (key + "\t" + String.Join (", ", tags));
 				}
 			}
 		}
