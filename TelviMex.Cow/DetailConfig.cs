@@ -60,26 +60,26 @@ namespace TelviMex.Cow
 		{
 			// Stacks items downwards: each next Y is the previous Y plus that item's height plus
 			// vSpace. From (5,5) with 17-pixel items and vSpace 1, Y is 5, 23, 41.
-			foreach (SettingItem current in this.items)
+			foreach (SettingItem item in this.items)
 			{
-				current.DrawOnControl(parent, location);
-				location.Y += current.Height + this.vSpace;
+				item.DrawOnControl(parent, location);
+				location.Y += item.Height + this.vSpace;
 			}
 		}
 
 		public void Sync()
 		{
-			foreach (SettingItem current in this.items)
+			foreach (SettingItem item in this.items)
 			{
-				current.Sync();
+				item.Sync();
 			}
 		}
 
 		public void Cancel()
 		{
-			foreach (SettingItem current in this.items)
+			foreach (SettingItem item in this.items)
 			{
-				current.Cancel();
+				item.Cancel();
 			}
 		}
 	}

@@ -27,15 +27,15 @@ namespace TelviMex.Cow
 				// Only controls given to addRule are visited, so setDefault alone registers none.
 				// A control with no rule for this state and no default stays unchanged.
 				this.state = value;
-				foreach (object current in this.controlList)
+				foreach (object control in this.controlList)
 				{
-					if (this.ruleTable.ContainsKey(this.state) && this.ruleTable[this.state].ContainsKey(current))
+					if (this.ruleTable.ContainsKey(this.state) && this.ruleTable[this.state].ContainsKey(control))
 					{
-						this.ruleTable[this.state][current](current);
+						this.ruleTable[this.state][control](control);
 					}
-					else if (this.defaultAction.ContainsKey(current))
+					else if (this.defaultAction.ContainsKey(control))
 					{
-						this.defaultAction[current](current);
+						this.defaultAction[control](control);
 					}
 				}
 			}

@@ -262,10 +262,10 @@ namespace TelviMex.Cow.ExtendedListView
             // starts ascending.
             if (this.sortSubIndex == subIndex && this.Sorting == SortOrder.Ascending)
                 order = SortOrder.Descending;
-            Sort2(subIndex, order);
+            SortBy(subIndex, order);
         }
 
-        private void Sort2(int subIndex, SortOrder order)
+        private void SortBy(int subIndex, SortOrder order)
         {
             // A new sorter is assigned on every click, which makes the control sort again.
             this.ListViewItemSorter = new ListViewItemSorterEx(subIndex, this.doSortByType, this.columnsEx[subIndex].Comparer, order);
@@ -454,19 +454,19 @@ namespace TelviMex.Cow.ExtendedListView
         /// </summary>
         public class ColumnHeaderExCollection
         {
-            private ColumnHeaderCollection co;
+            private ColumnHeaderCollection columns;
             private Dictionary<string, int> name2index;
 
-            public ColumnHeaderExCollection(ColumnHeaderCollection co, Dictionary<string, int> name2index)
+            public ColumnHeaderExCollection(ColumnHeaderCollection columns, Dictionary<string, int> name2index)
             {
-                this.co = co;
+                this.columns = columns;
                 this.name2index = name2index;
             }
             public ColumnHeaderEx this[int index]
             {
                 get
                 {
-                    return this.co[index] as ColumnHeaderEx;
+                    return this.columns[index] as ColumnHeaderEx;
                 }
             }
             public ColumnHeaderEx this[string key]
@@ -474,7 +474,7 @@ namespace TelviMex.Cow.ExtendedListView
                 get
                 {
                     // An unknown key throws KeyNotFoundException.
-                    return this.co[this.name2index[key]] as ColumnHeaderEx;
+                    return this.columns[this.name2index[key]] as ColumnHeaderEx;
                 }
             }
         }
