@@ -58,8 +58,7 @@ namespace TelviMex.Cow
 
 		public static void Error(string message, string title)
 		{
-			// MessageBoxIcon.Hand shows the error icon; Asterisk below shows the information icon.
-			MessageBox.Show(message, title, MessageBoxButtons.OK, MessageBoxIcon.Hand);
+			MessageBox.Show(message, title, MessageBoxButtons.OK, MessageBoxIcon.Error);
 		}
 
 		public static void Info(string message)
@@ -69,7 +68,7 @@ namespace TelviMex.Cow
 
 		public static void Info(string message, string title)
 		{
-			MessageBox.Show(message, title, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+			MessageBox.Show(message, title, MessageBoxButtons.OK, MessageBoxIcon.Information);
 		}
 
 		public static DialogResult YesNo(string message)
